@@ -12,15 +12,12 @@ using Tamir.SharpSsh.jsch;
 using Microsoft.Win32;
 using System.ServiceModel;
 using BeltaRia.Util;
-using BeltaRia.Config;
 using System.Security.Cryptography;
 using System.Security.AccessControl;
 
 using DiscUtils.Registry;
 using System.Threading;
 using System.Resources;
-using BeltaRia.CloneCode.Drivers;
-using BeltaRia.Fix;
 
 
 namespace BeltaRia

@@ -1,5 +1,4 @@
 using log4net;
-using BeltaRia.Log;
 using BeltaRia.Util;
 using BeltaRia.Common;
 using System;

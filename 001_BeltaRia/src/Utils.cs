@@ -1,4 +1,3 @@
-using BeltaRia.Log;
 using BeltaRia.Util;
 using System;
 using System.Diagnostics;

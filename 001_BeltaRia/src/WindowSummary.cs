@@ -1,7 +1,5 @@
 using System;
 using BeltaRia.Util;
-using BeltaRia.Util.TaskInfo;
-using DiscUtils.Iso9660;
 using System.ComponentModel;
 using System.Windows.Forms;
 

@@ -5,14 +5,8 @@ using System.Linq;
 using BeltaRia.Util;
 using System.IO;
 using System.Threading;
-using BeltaRia.FilesActions;
 using Tamir.SharpSsh.jsch;
 using Tamir.SharpSsh;
-using BeltaRia.RefreshOSS;
-using BeltaRia.RefreshOSS.BackTask;
-using BeltaRia.OSS;
-using BeltaRia.OSS.Client;
-using BeltaRia.VMCHelpers;
 
 namespace BeltaRia.Tasks
 {
