@@ -56,8 +56,8 @@ namespace BeltaRia
             this.listView_tasks.Columns[4].Width = 100;
             this.listView_tasks.Columns[5].Width = 100;
 
-            listView_jobs.Columns.Add(resources.GetString("lb_list_taskid.Text"));
             listView_jobs.Columns.Add(resources.GetString("lb_list_jobid.Text"));
+            listView_jobs.Columns.Add(resources.GetString("lb_list_taskid.Text"));
             listView_jobs.Columns.Add(resources.GetString("lb_list_src.Text"));
             listView_jobs.Columns.Add(resources.GetString("lb_list_dest.Text"));
             listView_jobs.Columns.Add(resources.GetString("lb_list_state.Text"));
