@@ -470,6 +470,7 @@ namespace BeltaRia
             win.SetTaskInfo(CurrentTaskInfo);
             MainForm.tp_p2v.Controls.Add(win); // add the contol to the form
             win.OnShowWindow(); // let the window manage itself
+            win.DisableButton();
         }//End ShowWindow
 
         /// <summary>
@@ -483,8 +484,16 @@ namespace BeltaRia
             }
         }
 
+        /// <summary>
+        /// shows a new source window, the first step of the current task.
+        /// </summary>
         public void BeginWizard()
         {
+            CurrentFormIndex = 0;
+            WindowSourceSys win = new WindowSourceSys();
+            win.Dock = DockStyle.Fill;
+            WizardWins[0] = win;
+            ShowCurWindow();
         }
 
         /// <summary>

@@ -20,6 +20,20 @@ namespace BeltaRia.Util
         public static bool Init(string loggerName)
         {
             // A null or empty name falls back to the logger named "log4net".
+            Hierarchy hierarchy = (Hierarchy)log4net.LogManager.GetRepository();
+            if (!hierarchy.Configured)
+            {
+                PatternLayout layout = new PatternLayout("%date [%thread] %-5level %logger - %message%newline%exception");
+                RollingFileAppender appender = new RollingFileAppender();
+                appender.File = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "log", "BeltaRia.log");
+                appender.AppendToFile = true;
+                appender.MaxSizeRollBackups = 10;
+                appender.Layout = layout;
+                appender.ActivateOptions();
+                hierarchy.Root.AddAppender(appender);
+                hierarchy.Root.Level = Level.All;
+                hierarchy.Configured = true;
+            }
             _logger = log4net.LogManager.GetLogger(string.IsNullOrEmpty(loggerName) ? "log4net" : loggerName);
             return _logger != null;
         }
