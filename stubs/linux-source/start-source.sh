@@ -20,7 +20,8 @@ conf=/etc/ssh/sshd_linux_source.conf
 pidfile=/run/sshd_linux_source.pid
 
 if [ ! -x /usr/sbin/sshd ]; then
-    apt-get install -y openssh-server >/dev/null
+    echo "$0: /usr/sbin/sshd not found (apt-get install openssh-server)" >&2
+    exit 1
 fi
 echo "root:$pw" | chpasswd
 
