@@ -307,7 +307,7 @@ namespace BeltaRia.Util
             public long FileLength;
             public int PartCount;
             public int Running;
-            public bool Failed;
+            public int Failed;
             public readonly Queue<int> Pending = new Queue<int>();
             public readonly List<PartETag> Done = new List<PartETag>();
         }
@@ -328,7 +328,7 @@ namespace BeltaRia.Util
                         int n;
                         lock (state)
                         {
-                            if (state.Failed || state.Pending.Count == 0)
+                            if (state.Failed != 0 || state.Pending.Count == 0)
                                 break;
                             n = state.Pending.Dequeue();
                         }
@@ -350,7 +350,7 @@ namespace BeltaRia.Util
                 lock (state)
                 {
                     // Only the last thread to finish, with no failure, goes on.
-                    if (--state.Running > 0 || state.Failed)
+                    if (--state.Running > 0 || state.Failed != 0)
                         return;
                 }
 
@@ -364,13 +364,9 @@ namespace BeltaRia.Util
             }
             catch (Exception ex)
             {
-                bool first;
-                lock (state)
-                {
-                    first = !state.Failed;
-                    state.Failed = true;
-                }
-                if (first)
+                // No lock here: under Mono a stopped (aborted) thread is aborted again when it
+                // waits for one.
+                if (Interlocked.Exchange(ref state.Failed, 1) == 0)
                     Fail(info, "MultipartUploadFile Exception: Message=" + ex.Message, ProgressStatus.UploadStoped, ex);
                 return;
             }
@@ -429,8 +425,8 @@ namespace BeltaRia.Util
         private void Fail(MultiUploadInfo info, string msg, ProgressStatus status, Exception ex)
         {
             ErrorMsg = msg;
-            LogHelper.Error(msg, ex);
             info.Callback(info.Param, 0, 0, status);
+            LogHelper.Error(msg, ex);
         }
 
         #region upload records
