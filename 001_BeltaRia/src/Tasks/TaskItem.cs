@@ -164,6 +164,7 @@ namespace BeltaRia.Tasks
                     break;
                 case OSSHelper.ProgressStatus.UploadStoped:
                     msg = string.Format("上传异常");
+                    temp.uposs = OSSHelper.Instance.ErrorMsg;
                     break;
                 case OSSHelper.ProgressStatus.ImportStoped:
                     msg = string.Format("导入异常");
