@@ -127,35 +127,38 @@ namespace BeltaRia
             return OSName;
         }
 
-        public static void GetLocalDiskInfo(TaskInfo ti, int bootdisk, out List<DiskInfo> dl, out List<PartInfo> lpi)
+        /// <summary>
+        /// With a scope (WmiHelper's, on a remote source) the same queries run there.
+        /// </summary>
+        public static void GetLocalDiskInfo(TaskInfo ti, int bootdisk, out List<DiskInfo> dl, out List<PartInfo> lpi, ManagementScope scope = null)
         {
             string devid = "";
             dl = new List<DiskInfo>();
             lpi = new List<PartInfo>();
                 LogHelper.Debug("GetWindowsDiskInfo: ");
 
-                ManagementObjectSearcher disks = new ManagementObjectSearcher(new ObjectQuery("Select * from Win32_DiskDrive"));
+                ManagementObjectSearcher disks = new ManagementObjectSearcher(scope, new ObjectQuery("Select * from Win32_DiskDrive"));
                 ManagementObjectCollection objs = null;
                 System.Threading.Tasks.Task t1 = System.Threading.Tasks.Task.Factory.StartNew(() =>
                 {
                     objs = disks.Get();
                 });
                     
-                ManagementObjectSearcher partitions = new ManagementObjectSearcher(new ObjectQuery("Select * From Win32_DiskPartition"));
+                ManagementObjectSearcher partitions = new ManagementObjectSearcher(scope, new ObjectQuery("Select * From Win32_DiskPartition"));
                 ManagementObjectCollection objpartitions = null;
                 System.Threading.Tasks.Task t2 = System.Threading.Tasks.Task.Factory.StartNew(() =>
                 {
                     objpartitions = partitions.Get();
                 });
 
-                ManagementObjectSearcher LogicalDisk = new ManagementObjectSearcher(new ObjectQuery("Select * from Win32_LogicalDiskToPartition"));
+                ManagementObjectSearcher LogicalDisk = new ManagementObjectSearcher(scope, new ObjectQuery("Select * from Win32_LogicalDiskToPartition"));
                 ManagementObjectCollection objDisks = null;
                 System.Threading.Tasks.Task t3 = System.Threading.Tasks.Task.Factory.StartNew(() =>
                 {
                     objDisks = LogicalDisk.Get();
                 });
 
-                ManagementObjectSearcher getspace = new ManagementObjectSearcher(new ObjectQuery("Select * from Win32_LogicalDisk"));
+                ManagementObjectSearcher getspace = new ManagementObjectSearcher(scope, new ObjectQuery("Select * from Win32_LogicalDisk"));
                 ManagementObjectCollection objgetspace = null;
                 System.Threading.Tasks.Task t4 = System.Threading.Tasks.Task.Factory.StartNew(() =>
                 {
