@@ -7,7 +7,7 @@ using System.IO;
 
 using DiscUtils.Ntfs;
 using DiscUtils;
-using System.Security.AccessControl;
+using DiscUtils.Core.WindowsSecurity.AccessControl;
 using BeltaRia.Tasks;
 using BeltaRia.Util;
 
@@ -340,7 +340,7 @@ namespace BeltaRia
       VirtualDisk vd = openVhd(ji.filepath, ji.format);
       VolumeManager volumeMgr = new VolumeManager(vd);
       LogicalVolumeInfo[] logVols = volumeMgr.GetLogicalVolumes();
-      NtfsFileSystem destNtfs = new NtfsFileSystem(logVols[partIndex].Open());
+      NtfsFileSystem destNtfs = new NtfsFileSystem(logVols[ji.partindexs[partIndex]].Open());
 
       return destNtfs;
     }
