@@ -168,7 +168,7 @@ namespace BeltaRia
                     // the file is closed when its metadata changes.
                     ntfs.SetAttributes(f2, File.GetAttributes(f1));
                     FileSecurity fs = File.GetAccessControl(f1);
-                    ntfs.SetSecurity(f2, new RawSecurityDescriptor(fs.GetSecurityDescriptorSddlForm(AccessControlSections.All)));
+                    ntfs.SetSecurity(f2, new DiscUtils.Core.WindowsSecurity.AccessControl.RawSecurityDescriptor(fs.GetSecurityDescriptorSddlForm(AccessControlSections.All)));
                 }
             }
             else
