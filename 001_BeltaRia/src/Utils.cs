@@ -130,7 +130,8 @@ namespace BeltaRia
             NetworkInterface[] adapterArr = NetworkInterface.GetAllNetworkInterfaces();
             foreach (NetworkInterface adapter in adapterArr)
             {
-                if (adapter.OperationalStatus != OperationalStatus.Up)
+                // Linux reports its loopback (which Windows shows as Up) as Unknown.
+                if (adapter.OperationalStatus != OperationalStatus.Up && adapter.OperationalStatus != OperationalStatus.Unknown)
                 {
                     continue;
                 }
