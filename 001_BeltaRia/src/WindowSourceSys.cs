@@ -431,7 +431,9 @@ namespace BeltaRia
         private Boolean HandleNbd(TaskInfo taskInfo)
         {
             LinuxCmdHelper cmdHelper = null;
-            cmdHelper = taskInfo.GetLinuxCmdHelper();
+            // Connects again with the login just saved, as OsInfo.GetLinuxOSInfo does, so a
+            // corrected password is tried rather than the failed connection reused.
+            cmdHelper = taskInfo.GetLinuxCmdHelper(taskInfo.srcIP, taskInfo.user, taskInfo.password, taskInfo.UserIdentityFile);
             if (!cmdHelper.Connected)
             {
                 MessageBox.Show(cmdHelper.ErrorMsg);
