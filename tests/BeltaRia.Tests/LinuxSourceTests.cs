@@ -100,5 +100,80 @@ namespace BeltaRia.Tests
                 task.Disconnect();
             }
         }
+
+        [Fact]
+        public void SubmitWithoutImportClonesTheTickedPartitionIntoTheImage()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "p2v-linux-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            string mnt = Path.Combine(dir, "mnt"), outDir = Path.Combine(dir, "out");
+            Directory.CreateDirectory(mnt);
+            Directory.CreateDirectory(outDir);
+            Sh("truncate -s 8M " + dir + "/fs.img && mkfs.ext2 -q " + dir + "/fs.img && mount -o loop " + dir + "/fs.img " + mnt
+                + " && echo cloned-data > " + mnt + "/hello.txt");
+            JobItem job = null;
+            TaskItem item = null;
+            try
+            {
+                using (FormBase form = new FormBase())
+                {
+                    form.Show();
+                    Next(FillSource(form, "127.0.0.1", Password));
+                    WindowDestInfo dest = Assert.IsType<WindowDestInfo>(form.tp_p2v.Controls[0]);
+                    DataGridView grid = Ui.Find<DataGridView>(dest, "dgv_dest");
+                    grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == mnt).Cells[0].Value = true;
+                    Ui.Find<TextBox>(dest, "tb_imagedir").Text = outDir;
+                    Assert.Empty(Next(dest));
+                    WindowSummary summary = Assert.IsType<WindowSummary>(form.tp_p2v.Controls[0]);
+                    Ui.Find<RadioButton>(summary, "rb_no").Checked = true;
+                    Assert.Empty(Next(summary));
+                    Assert.Equal(1, form.tc_pages.SelectedIndex);
+
+                    item = TaskMgr.Instance().tasklist.Last();
+                    job = Assert.Single(item.JobList);
+                    Assert.Equal(10809, job.port);
+                    Assert.StartsWith(outDir, job.filepath);
+                    MethodInfo tick = typeof(WindowListBase).GetMethod("listTimer_Tick", BindingFlags.NonPublic | BindingFlags.Instance);
+                    for (int i = 0; i < 60 && item.AllStatus != TaskStatus.TS_FINISH && item.AllStatus != TaskStatus.TS_FAILED; i++)
+                    {
+                        Ui.WaitFor(() => false, 1);
+                        tick.Invoke(WizardController.Instance.WindowListBase, new object[] { null, EventArgs.Empty });
+                    }
+                    WizardController.Instance.WindowListBase.StopCheckStatusTimer();
+                    Assert.Equal(TaskStatus.TS_FINISH, item.AllStatus);
+                    Assert.Equal("导出完成！", job.ProgressMsg);
+                    ListViewItem row = Ui.Find<ListView>(WizardController.Instance.WindowListBase, "listView_jobs").Items[job.GetJobName()];
+                    Assert.Equal("JS_FINISH", row.SubItems[4].Text);
+                }
+                Utils.KillProcess(job.pid);
+                using (DiscUtils.Vhd.Disk disk = new DiscUtils.Vhd.Disk(job.filepath, FileAccess.Read))
+                {
+                    Assert.Equal("cloned-data\n", TarEntry(disk.Content, "./hello.txt"));
+                }
+            }
+            finally
+            {
+                if (job != null)
+                    Utils.KillProcess(job.pid);
+                if (item != null)
+                    item.RelatedTaskInfo.Disconnect();
+                Sh("umount " + mnt + "; rm -rf " + dir + " /tmp/p2v_10809.txt");
+            }
+        }
+
+        // The text of one file in the tar stream the p2v stand-in writes at the image's start.
+        static string TarEntry(Stream s, string name)
+        {
+            byte[] header = new byte[512];
+            while (s.Read(header, 0, 512) == 512 && header[0] != 0)
+            {
+                string entry = Encoding.ASCII.GetString(header, 0, 100).TrimEnd('\0');
+                int size = Convert.ToInt32(Encoding.ASCII.GetString(header, 124, 11).Trim('\0', ' '), 8);
+                byte[] data = new byte[(size + 511) / 512 * 512];
+                s.Read(data, 0, data.Length);
+                if (entry == name)
+                    return Encoding.ASCII.GetString(data, 0, size);
+            }
+            return null;
+        }
     }
 }
