@@ -160,6 +160,117 @@ namespace BeltaRia.Tests
             }
         }
 
+        [Fact]
+        public void DfLinesBecomePartitions()
+        {
+            TaskInfo ti = new TaskInfo(0);
+            string df = "Filesystem Type Size Used Avail Use% Mounted on\n"
+                + "overlay overlay 252G 14G 79G 15% /\n"
+                + "/dev/sda1 ext4 1.5T 512M 1.4T 1% /data\n"
+                + "/dev/sda2 xfs 7.5M 15K 7.1M 1% /mnt/small\n"
+                + "/dev/mapper/centos-root xfs 50G 2.5G 48G 5% /srv\n";
+            typeof(OsInfo).GetMethod("GetLinuxDiskInfo", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { df, ti });
+            Assert.Equal(new[] { "overlay", "sda", "sda", "mapper" }, ti.pilist.Select(p => p.PartitionName));
+            Assert.Equal(new[] { "/", "/data", "/mnt/small", "/srv" }, ti.pilist.Select(p => p.DevId));
+            Assert.Equal(new[] { "overlay", "ext4", "xfs", "xfs" }, ti.pilist.Select(p => p.FileSystem));
+            Assert.Equal(new[] { true, false, false, false }, ti.pilist.Select(p => p.IsSystem));
+            Assert.Equal("overlay", ti.SystemDrive);
+            const double M = 1048576, G = 1024 * M;
+            Assert.Equal(new[] { 252 * G, 1.5 * 1024 * G, 7.5 * M, 50 * G }, ti.pilist.Select(p => p.OriginTotalSpace));
+            Assert.Equal(new[] { 14 * G, 512 * M, 10 * G, 2.5 * G }, ti.pilist.Select(p => p.UsedSpace));
+            Assert.All(ti.pilist, p => Assert.Equal(ConfigHelper.SuggestSpace * G, p.Size));
+        }
+
+        [Fact]
+        public void ClonePlanGroupsTickedPartitionsByDiskAndNamesTheImages()
+        {
+            TaskInfo ti = new TaskInfo(0) { OSVersion = "Debian", osBit = "64", srcIP = "127.0.0.1", vdformat = "VHD" };
+            ti.pilist = new List<PartInfo>
+            {
+                new PartInfo { PartitionName = "sda", DevId = "/", Size = 2 * 1073741824.0, IsClone = true },
+                new PartInfo { PartitionName = "vdb", DevId = "/opt", Size = 1073741824, IsClone = false },
+                new PartInfo { PartitionName = "mapper", DevId = "/srv", Size = 1048576, IsClone = true },
+                new PartInfo { PartitionName = "sda", DevId = "/home", Size = 512 * 1048576.0, IsClone = true },
+            };
+            ti.AddCloneInfoList();
+            Assert.Equal(2, ti.CloneInfoList.Count);
+            ImgCloneInfo sda = ti.GetCloneInfoByDev("sda"), mapper = ti.GetCloneInfoByDev("mapper");
+            Assert.Matches(@"^Debian_64_127\.0\.0\.1_sda_\d{14}\.VHD$", sda.imgfile);
+            Assert.Matches(@"^Debian_64_127\.0\.0\.1_root_\d{14}\.VHD$", mapper.imgfile);
+            Assert.Equal(new[] { "--path=/ --size=2.0G", "--path=/home --size=512.0M" }, sda.linuxcmds);
+            Assert.Equal(2.5 * 1073741824, sda.imgsize);
+            Assert.Equal("sda mapper ", ti.volumes);
+            Assert.Equal(sda.imgfile + " " + mapper.imgfile + " ", ti.diskfiles);
+        }
+
+        [Fact]
+        public void EnvironmentCheckReturnsTheFailedLines()
+        {
+            TaskInfo ti = new TaskInfo(0);
+            LinuxCmdHelper helper = ti.GetLinuxCmdHelper("127.0.0.1", "root", Password, "");
+            try
+            {
+                Assert.True(helper.Connected, helper.ErrorMsg);
+                File.WriteAllText("/root/p2v", "#!/bin/sh\necho 'Check tar: OK'\necho 'Check qemu-io: FAILED, qemu-io not found'\n"
+                    + "echo 'Check /tmp writable: FAILED, cannot write to /tmp'\necho 'Environment check: FAILED'\n");
+                Assert.Equal("Check qemu-io: FAILED, qemu-io not found\nCheck /tmp writable: FAILED, cannot write to /tmp\n", helper.CheckEnv());
+                Assert.True(helper.ProCopy());
+                Assert.Equal("", helper.CheckEnv());
+            }
+            finally
+            {
+                ti.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void TaskListFollowsTheP2VLog()
+        {
+            TaskInfo ti = new TaskInfo(0);
+            ti.GetLinuxCmdHelper("127.0.0.1", "root", Password, "");
+            string log = "/tmp/p2v_10899.txt", image = Path.GetTempFileName();
+            File.WriteAllBytes(image, new byte[3 * 1048576]);
+            Process server = Process.Start(new ProcessStartInfo("sleep", "60") { UseShellExecute = false });
+            JobItem job = new JobItem { port = 10899, pid = server.Id, filepath = image, Status = JobStatus.JS_VALID };
+            TaskItem item = new TaskItem { ostype = "linux", RelatedTaskInfo = ti };
+            item.AddJob(job);
+            try
+            {
+                string text = "";
+                foreach (var step in new[] {
+                    Tuple.Create("Connect NBD server: 127.0.0.1 port 10899\n", "连接中..."),
+                    Tuple.Create("Connect NBD server: OK, export size 1 bytes\nClone root filesystem: started, 1 path(s)\n", "导出中：3.00MB"),
+                    Tuple.Create("Copy /srv (not a directory): FAILED\nClone root filesystem: FAILED\nP2V Enforcement: FAILED\n", "导出异常") })
+                {
+                    File.WriteAllText(log, text += step.Item1);
+                    item.tmr_CheckStatus();
+                    Assert.Equal(step.Item2, job.ProgressMsg);
+                }
+                Assert.Equal(JobStatus.JS_FAILED, job.Status);
+                Assert.Equal(TaskStatus.TS_FAILED, item.AllStatus);
+                Assert.Equal("Copy /srv (not a directory)\nClone root filesystem\n", job.errorMsg);
+                Assert.True(server.WaitForExit(5000));
+
+                job.Status = JobStatus.JS_CLONEING;
+                File.WriteAllText(log, "Clone root filesystem: OK, 10240 bytes written\nP2V Enforcement: SUCCEED\n");
+                item.tmr_CheckStatus();
+                Assert.Equal(JobStatus.JS_CLONE_FINISH, job.Status);
+                Assert.Equal("导出完成！", job.ProgressMsg);
+                item.tmr_CheckStatus();
+                item.tmr_CheckStatus();
+                Assert.Equal(JobStatus.JS_FINISH, job.Status);
+                Assert.Equal(TaskStatus.TS_FINISH, item.AllStatus);
+            }
+            finally
+            {
+                if (!server.HasExited)
+                    server.Kill();
+                File.Delete(log);
+                File.Delete(image);
+                ti.Disconnect();
+            }
+        }
+
         // The text of one file in the tar stream the p2v stand-in writes at the image's start.
         static string TarEntry(Stream s, string name)
         {
