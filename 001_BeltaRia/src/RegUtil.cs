@@ -255,9 +255,9 @@ namespace BeltaRia
         {
             RegValue ro = null;
 
-            // A line starting with a quote begins a new value; a trailing backslash means the hex
-            // data continues on the next line.
-            if (s.StartsWith("\""))
+            // A line starting with a quote, or "@=" (the key's default value), begins a new value;
+            // a trailing backslash means the hex data continues on the next line.
+            if (s.StartsWith("\"") || s.StartsWith("@="))
             {
                 if (s.EndsWith("\\"))
                 {
