@@ -33,13 +33,13 @@ namespace BeltaRia.Forms
             {
                 if (textBox_access_id.Text == "" || textBox_screct_key.Text == "")
                 {
-                    ShowErrorStatus("Access Id或Secret Key为空！");
                     OnLogin(false);
+                    ShowErrorStatus("Access Id或Secret Key为空！");
                 }
                 else if (!OSSHelper.Instance.Login(textBox_access_id.Text, textBox_screct_key.Text, "cn-hangzhou"))
                 {
-                    ShowErrorStatus(OSSHelper.Instance.ErrorMsg);
                     OnLogin(false);
+                    ShowErrorStatus(OSSHelper.Instance.ErrorMsg);
                 }
                 else
                 {
