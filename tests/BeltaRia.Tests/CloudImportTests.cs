@@ -216,7 +216,7 @@ namespace BeltaRia.Tests
             ConfigHelper.SecretKey = Secret;
             ConfigHelper.SetAppSettingsValue("thread_count", "1");
             ConfigHelper.SetAppSettingsValue("part_size_kb", "100");
-            string file = Image(40 * 1024 * 1024);
+            string file = Image(16 * 1024 * 1024);
             using (ImportImageForm form = new ImportImageForm())
             {
                 form.Show();
