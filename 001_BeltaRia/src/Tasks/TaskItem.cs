@@ -406,7 +406,7 @@ namespace BeltaRia.Tasks
                 {
                     ji.Status = JobStatus.JS_IMPORTING;
                     // The image import runs on after the upload; it is polled the same way and the
-                    // job finishes only once IsImported becomes true.
+                    // job finishes once IsImported becomes true, or fails on the import's error.
                     while (!uploadInfo.IsImported && OSSHelper.Instance.ErrorMsg == "")
                     {
                         System.Threading.Thread.Sleep(5000);
@@ -414,6 +414,11 @@ namespace BeltaRia.Tasks
                     if (uploadInfo.IsImported)
                     {
                         ji.Status = JobStatus.JS_FINISH;
+                    }
+                    else
+                    {
+                        ji.Status = JobStatus.JS_FAILED;
+                        ji.errorMsg = OSSHelper.Instance.ErrorMsg;
                     }
 
                 }
