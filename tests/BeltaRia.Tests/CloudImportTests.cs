@@ -253,6 +253,29 @@ namespace BeltaRia.Tests
             Assert.Equal(0, OSSHelper.Instance.GetMultipartUploadList("alpha").Rows.Count);
         }
 
+        [Fact]
+        public void AFailedImportFailsTheTaskListsJob()
+        {
+            Bucket("alpha", "oss-cn-hangzhou");
+            Assert.True(OSSHelper.Instance.Login(Id, Secret, "cn-hangzhou"));
+            TaskInfo task = new TaskInfo(-1)
+            {
+                // the region the user picked no longer holds the bucket
+                InputImageInfo = new ECSHelper.ImageInfo { Region = "cn-beijing", DiskDeviceMapping1OSSBucket = "alpha", ImageName = "x" }
+            };
+            JobItem job = new JobItem { filepath = Image(3000), format = "RAW", Status = JobStatus.JS_CLONE_FINISH };
+            TaskItem item = new TaskItem { ostype = "linux", isOssUp = true, RelatedTaskInfo = task };
+            item.AddJob(job);
+            Assert.True(Ui.WaitFor(() =>
+            {
+                item.tmr_CheckStatus();
+                return item.AllStatus == Tasks.TaskStatus.TS_FAILED;
+            }, 20), job.Status + " " + job.ProgressMsg);
+            Assert.Equal("导入异常", job.ProgressMsg);
+            Assert.Contains("InvalidOSSBucket.RegionMismatch", job.errorMsg);
+            Assert.Empty(Images());
+        }
+
         /// <summary>
         /// Starts an upload on one thread, reporting each callback into seen; throwing from the
         /// callback when stopAt says so stops it as a failed part does.
