@@ -4,6 +4,7 @@ using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using BeltaRia.Forms;
 using BeltaRia.Tasks;
@@ -214,7 +215,6 @@ namespace BeltaRia.Tests
             Bucket("alpha", "oss-cn-hangzhou");
             ConfigHelper.AccessId = Id;
             ConfigHelper.SecretKey = Secret;
-            ConfigHelper.SetAppSettingsValue("thread_count", "1");
             ConfigHelper.SetAppSettingsValue("part_size_kb", "100");
             string file = Image(16 * 1024 * 1024);
             using (ImportImageForm form = new ImportImageForm())
@@ -225,12 +225,21 @@ namespace BeltaRia.Tests
                 Ui.Find<ComboBox>(form, "comboBox_image_format").SelectedItem = "VHD";
                 Ui.Find<TextBox>(form, "textBox_select_file").Text = file;
                 Click(form, "button_multi_upload");
+                var progress = (ImportImageForm.ProgressParam)typeof(ImportImageForm).GetField("_progressParam", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                // Stopped while the shipped 8 threads send their parts: no part's report may
+                // follow the stop's, and the clock stops.
+                Assert.True(SpinWait.SpinUntil(() => progress.CompleteCount > 8, 20000));
                 Click(form, "button_stop");
-                Assert.Equal("已被主动停止！", Ui.Find<Label>(form, "label_msg").Text);
+                Label msg = Ui.Find<Label>(form, "label_msg");
+                Assert.Equal("已被主动停止！", msg.Text);
+                Assert.True(Ui.WaitFor(() => msg.Text == "镜像上传异常.", 2), msg.Text);
+                string costTime = Ui.Find<Label>(form, "label_cost_time").Text;
+                Ui.WaitFor(() => false, 2);
+                Assert.Equal(Status.UploadStoped, progress.Status);
+                Assert.Equal(costTime, Ui.Find<Label>(form, "label_cost_time").Text);
             }
             Assert.Equal(1, OSSHelper.Instance.GetMultipartUploadList("alpha").Rows.Count);
             OSSHelper.Instance.Logout();
-            ConfigHelper.SetAppSettingsValue("thread_count", "8");
 
             using (ImportImageForm form = new ImportImageForm())
             {

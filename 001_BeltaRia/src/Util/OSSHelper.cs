@@ -284,8 +284,8 @@ namespace BeltaRia.Util
                         state.Pending.Enqueue(n);
                 }
 
-                state.Running = Math.Max(1, Math.Min(info.ThreadCount, state.Pending.Count));
-                for (int i = 0; i < state.Running; i++)
+                int threadCount = state.Running = Math.Max(1, Math.Min(info.ThreadCount, state.Pending.Count));
+                for (int i = 0; i < threadCount; i++)
                 {
                     Thread t = new Thread(() => UploadParts(info, state));
                     t.IsBackground = true;
@@ -307,7 +307,7 @@ namespace BeltaRia.Util
             public long FileLength;
             public int PartCount;
             public int Running;
-            public int Failed;
+            public Exception Error;
             public readonly Queue<int> Pending = new Queue<int>();
             public readonly List<PartETag> Done = new List<PartETag>();
         }
@@ -319,6 +319,7 @@ namespace BeltaRia.Util
 
         private void UploadParts(MultiUploadInfo info, UploadState state)
         {
+            bool last = false;
             try
             {
                 using (var fs = new FileStream(info.FilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
@@ -328,7 +329,7 @@ namespace BeltaRia.Util
                         int n;
                         lock (state)
                         {
-                            if (state.Failed != 0 || state.Pending.Count == 0)
+                            if (state.Error != null || state.Pending.Count == 0)
                                 break;
                             n = state.Pending.Dequeue();
                         }
@@ -347,13 +348,24 @@ namespace BeltaRia.Util
                         }
                     }
                 }
-                lock (state)
-                {
-                    // Only the last thread to finish, with no failure, goes on.
-                    if (--state.Running > 0 || state.Failed != 0)
-                        return;
-                }
-
+            }
+            catch (Exception ex)
+            {
+                Interlocked.CompareExchange(ref state.Error, ex, null);
+            }
+            finally
+            {
+                // Only the last thread to end goes on, so no part's report follows its report of
+                // the first failure. No lock here: under Mono a stopped (aborted) thread is
+                // aborted again when it waits for one.
+                last = Interlocked.Decrement(ref state.Running) == 0;
+                if (last && state.Error != null)
+                    Fail(info, "MultipartUploadFile Exception: Message=" + state.Error.Message, ProgressStatus.UploadStoped, state.Error);
+            }
+            if (!last || state.Error != null)
+                return;
+            try
+            {
                 var complete = new CompleteMultipartUploadRequest(info.BucketName, info.ObjectName, info.UploadId);
                 foreach (var tag in state.Done.OrderBy(p => p.PartNumber))
                     complete.PartETags.Add(tag);
@@ -364,10 +376,7 @@ namespace BeltaRia.Util
             }
             catch (Exception ex)
             {
-                // No lock here: under Mono a stopped (aborted) thread is aborted again when it
-                // waits for one.
-                if (Interlocked.Exchange(ref state.Failed, 1) == 0)
-                    Fail(info, "MultipartUploadFile Exception: Message=" + ex.Message, ProgressStatus.UploadStoped, ex);
+                Fail(info, "MultipartUploadFile Exception: Message=" + ex.Message, ProgressStatus.UploadStoped, ex);
                 return;
             }
             Import(info);
