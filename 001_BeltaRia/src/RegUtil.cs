@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.IO;
+using System.Text.RegularExpressions;
 using BeltaRia.Util;
 using DiscUtils;
 using DiscUtils.Registry;
@@ -11,14 +12,22 @@ using DiscUtils.Registry;
 namespace BeltaRia
 {
     // 注册表枚举器，支持reg文件名和流
-    class RegFileEnumerator : IEnumerator
+    class RegFileEnumerator : IEnumerator, IDisposable
     {
         // 构造函数：支持reg文件名或者Stream，目前该参数用于传递文件名
-        public RegFileEnumerator(object ro)
+        public RegFileEnumerator(object ro, string tree = "SYSTEM")
         {
             // The argument is either a path or a Stream; any other type makes ReadObject log an
             // error and end the enumeration on the first MoveNext.
             this._ro = ro;
+            this._tree = tree;
+        }
+
+        // foreach disposes the enumerator when it ends, so the reg file is closed then.
+        public void Dispose()
+        {
+            if (reader != null)
+                reader.Close();
         }
 
         // 以下是IEnumerator接口实现的函数
@@ -62,12 +71,12 @@ namespace BeltaRia
                 return null;
 
             // Only the outer brackets are stripped; the RegKey receives the previous key and the
-            // HKEY_LOCAL_MACHINE\SYSTEM prefix as context.
+            // HKEY_LOCAL_MACHINE\<tree> prefix as context.
             s = s.TrimStart('[').TrimEnd(']');
 
             // key is kept in a field because every value line that follows is attached to the most
             // recently parsed key.
-            key = new RegKey(s, key, "HKEY_LOCAL_MACHINE\\SYSTEM");
+            key = new RegKey(s, key, "HKEY_LOCAL_MACHINE\\" + _tree);
 
             return key;
         }
@@ -75,27 +84,28 @@ namespace BeltaRia
         // 字符串转RegValue对象
         private RegValue String2RegValue(string s)
         {
-            // Splitting on every '=' means a name or data that contains '=' yields more than two
-            // parts, and the line is dropped as null.
-            string[] v = s.Split('=');
-            if (v.Length != 2)
+            // The name ends at the first '"=' (or is "@"), so '=' inside the name or the data
+            // stays where it is.
+            int eq = s.StartsWith("@=") ? 1 : s.IndexOf("\"=") + 1;
+            if (eq <= 0)
             {
                 return null;
             }
+            string[] v = { s.Substring(0, eq), s.Substring(eq + 1) };
 
             // 获取key值
             string _key = v[0].TrimStart('"').TrimEnd('"');
 
-            // A value with no ':' is treated as a quoted string; a quoted string that itself
-            // contains ':' goes into the typed branch and usually ends up as None.
+            // A quoted value, or one with no ':', is a string; only unquoted data has a type
+            // before its ':'.
             string[] kt = v[1].Split(':');
             object _value = null;
             RegistryValueType _type;
-            if (kt.Length == 1)             // 字符串
+            if (kt.Length == 1 || v[1].StartsWith("\""))             // 字符串
             {
-                // Only the outer quotes and doubled backslashes are undone; an escaped quote such
-                // as \" stays as written.
-                _value = v[1].TrimStart('"').TrimEnd('"').Replace("\\\\", "\\");
+                // One quote is taken off each end, then each escape (\\ or \") gives the character
+                // after its backslash.
+                _value = Regex.Replace(Regex.Replace(v[1], "^\"|\"$", ""), @"\\(.)", "$1");
                 _type = RegistryValueType.String;
             }
             else
@@ -118,7 +128,7 @@ namespace BeltaRia
 
                     case "hex(1)":
                         _type = RegistryValueType.String;
-                        _value = kt[1];
+                        _value = Hex2String(kt[1]);
                         break;
 
                     case "hex(2)":
@@ -134,14 +144,14 @@ namespace BeltaRia
 
                     case "hex(5)":
                         _type = RegistryValueType.DwordBigEndian;
-                        // These bytes are the UTF-16BE encoding of the hex text itself, not the
-                        // numeric value the hex digits spell.
-                        _value = System.Text.Encoding.BigEndianUnicode.GetBytes(kt[1].Replace(",",""));
+                        // The bytes are listed most significant first, so together they spell the
+                        // number in hex.
+                        _value = Convert.ToInt32(kt[1].Replace(",",""), 16);
                         break;
 
                     case "hex(6)":
                         _type = RegistryValueType.Link;
-                        _value = kt[1];
+                        _value = Hex2ByteArray(kt[1]);
                         break;
 
                     case "hex(7)":
@@ -166,7 +176,7 @@ namespace BeltaRia
 
                     case "hex(b)":
                         _type = RegistryValueType.QWord;
-                        _value = Hex2ByteArray(kt[1]);
+                        _value = BitConverter.ToInt64(Hex2ByteArray(kt[1]), 0);
                         break;
 
                     default:
@@ -348,6 +358,7 @@ namespace BeltaRia
         }
 
         private object _ro;
+        private string _tree;
         StreamReader reader = null;
 
         int position = -1;
@@ -386,27 +397,32 @@ namespace BeltaRia
             ImgReg oreg = new ImgReg(_destfs);
             // The enumerator is reached through RegFile; the order is key first, then its values,
             // so each value is written under the key that precedes it.
-            RegFile regscr = new RegFile(_ro);
+            RegFile regscr = new RegFile(_ro, tree);
 
             LogHelper.Info("MergeReg:");
-            foreach (object o in regscr)
+            try
             {
-                if (o is RegKey)
+                foreach (object o in regscr)
                 {
-                    oreg.WriteKey((RegKey)o);
-                }
-                else if (o is RegValue)
-                {
-                    oreg.WriteValue((RegValue)o);
-                }
-                else
-                {
-                    LogHelper.Error2("RegUtil MergeReg error: wrong object type: {0}", o);
+                    if (o is RegKey)
+                    {
+                        oreg.WriteKey((RegKey)o);
+                    }
+                    else if (o is RegValue)
+                    {
+                        oreg.WriteValue((RegValue)o);
+                    }
+                    else
+                    {
+                        LogHelper.Error2("RegUtil MergeReg error: wrong object type: {0}", o);
+                    }
                 }
             }
-
-            // 关闭
-            oreg.Dispose();
+            finally
+            {
+                // 关闭
+                oreg.Dispose();
+            }
 
             return true;
         }
