@@ -137,14 +137,14 @@ namespace BeltaRia
             // Writes both the native and the Wow6432Node view, under both the Scripts and the
             // State\Machine\Scripts branch, so four copies in all.
             string[] pres = { "", "\\Wow6432Node" };
-            string[] scriptkeys = { "\\Scripts\\", "State\\Machine\\Scripts\\" };
+            string[] scriptkeys = { "\\Scripts\\", "\\State\\Machine\\Scripts\\" };
             string prefix = "\\Microsoft\\Windows\\CurrentVersion\\Group Policy";
             bool ret = true;
 
             RegKey gp_parent = null;
             RegKey gp_script = null;
 
-            byte[] exec_time = new byte[16];
+            long exec_time = 0;
             // The new id is one above the highest id on the live machine, e.g. ids 0 and 1 give 2.
             int scriptid = GetMaxScriptId() + 1;
             string path = "";
@@ -158,10 +158,10 @@ namespace BeltaRia
             {
                 foreach (string pre in pres)
                 {
-                    path = pre + @"Startup" + prefix + k + scriptid;
+                    path = pre + prefix + k + @"Startup\" + scriptid;
                     if (ir.CreateKey(path) != null)
                     {
-                        path2 = pre + @"Shutdown" + prefix + k;
+                        path2 = pre + prefix + k + @"Shutdown";
                         ir.CreateKey(path2);
                         // create Startup/Shutdwon => repeat 0, 1 
                         RegKey startKey = new RegKey(path, null, "HKEY_LOCAL_MACHINE\\SYSTEM");
@@ -177,7 +177,7 @@ namespace BeltaRia
                         ir.WriteValue(gp_script, "Script", script, DiscUtils.Registry.RegistryValueType.String);
                         ir.WriteValue(gp_script, "Parameters", parameter, DiscUtils.Registry.RegistryValueType.String);
                         ir.WriteValue(gp_script, "IsPowershell", 0, DiscUtils.Registry.RegistryValueType.Dword);
-                        // Sixteen zero bytes are stored as the ExecTime value.
+                        // ExecTime is stored as a zero QWord.
                         ir.WriteValue(gp_script, "ExecTime", exec_time, DiscUtils.Registry.RegistryValueType.QWord);
                     }
                     else
@@ -186,6 +186,7 @@ namespace BeltaRia
                     }
                 }
             }
+            ir.Dispose();
             // Always returns true; a failed key is only logged.
             return ret;
         }
@@ -201,47 +202,52 @@ namespace BeltaRia
 
             LogHelper.Info("FixReg: ", null);
 
-            // drvdict is filled by earlier RegKey and RegValue constructions, so it has to be
-            // filled before this runs.
-            foreach (string ci in drvdict.Keys)
+            try
             {
-                driver = drvdict[ci];
-                foreach (RegKey key in driver.HwKey)
+                // drvdict is filled by earlier RegKey and RegValue constructions, so it has to be
+                // filled before this runs.
+                foreach (string ci in drvdict.Keys)
                 {
-                    ir.WriteValue(key, "Driver",
-                        driver.NewClsInst, DiscUtils.Registry.RegistryValueType.String);
+                    driver = drvdict[ci];
+                    foreach (RegKey key in driver.HwKey)
+                    {
+                        ir.WriteValue(key, "Driver",
+                            driver.NewClsInst, DiscUtils.Registry.RegistryValueType.String);
+                    }
                 }
+                // fix Class UpperFilger:
+                string[] basekeys = 
+                {
+                    @"{4D36E96A-E325-11CE-BFC1-08002BE10318}",
+                    @"{4D36E972-E325-11CE-BFC1-08002BE10318}",
+                    @"{4D36E97B-E325-11CE-BFC1-08002BE10318}"
+                };
+
+                RegKey key2 = null;
+                string[] filters = {"XenPci"};
+
+                foreach (string bk in basekeys)
+                {
+                    // Adds XenPci as the only UpperFilters entry and replaces any existing list on
+                    // these three classes.
+                    key2 = new RegKey(@"\CurrentControlSet\Control\Class\" + bk, null);
+                    ir.WriteValue(key2, "UpperFilters", filters,
+                            DiscUtils.Registry.RegistryValueType.MultiString);
+                }
+
+                key2 = new RegKey(@"\CurrentControlSet\Services\Wdf01000", null);
+                ir.WriteValue(key2, "Group", "WdfLoadGroup",
+                        DiscUtils.Registry.RegistryValueType.String);
+                // loadorder
+                FixGroupOrder(ir);
+                // fixgrouporderlist
+                FixGroupOrderList(ir, fix_net);
             }
-            // fix Class UpperFilger:
-            string[] basekeys = 
+            finally
             {
-                @"{4D36E96A-E325-11CE-BFC1-08002BE10318}",
-                @"{4D36E972-E325-11CE-BFC1-08002BE10318}",
-                @"{4D36E97B-E325-11CE-BFC1-08002BE10318}"
-            };
-
-            RegKey key2 = null;
-            string[] filters = {"XenPci"};
-
-            foreach (string bk in basekeys)
-            {
-                // Adds XenPci as the only UpperFilters entry and replaces any existing list on
-                // these three classes.
-                key2 = new RegKey(@"\CurrentControlSet\Control\Class\" + bk, null);
-                ir.WriteValue(key2, "UpperFilters", filters,
-                        DiscUtils.Registry.RegistryValueType.MultiString);
+                // The hive is disposed here, so the ImgReg must not be used again after FixReg.
+                ir.Dispose();
             }
-
-            key2 = new RegKey(@"\CurrentControlSet\Services\Wdf01000", null);
-            ir.WriteValue(key2, "Group", "WdfLoadGroup",
-                    DiscUtils.Registry.RegistryValueType.String);
-            // loadorder
-            FixGroupOrder(ir);
-            // fixgrouporderlist
-	        FixGroupOrderList(ir, fix_net);
-
-            // The hive is disposed here, so the ImgReg must not be used again after FixReg.
-            ir.Dispose();
 
             return true;
         }
@@ -340,10 +346,8 @@ namespace BeltaRia
                     }
                     if (!found)
                     {
-                        // name is not reset for each control set, so once WdfLoadGroup is chosen
-                        // it carries over to the next set.
-                        if (found_wdf)
-                            name = "WdfLoadGroup";
+                        // The anchor is chosen again for each control set.
+                        name = found_wdf ? "WdfLoadGroup" : "System Reserved";
                         List<string> grps2 = new List<string>();
                         foreach (string _grp2 in grps)
                         {
@@ -548,9 +552,8 @@ namespace BeltaRia
         }
 	    public static void RegisterDriverKey(string ks, RegKey key)
 	    {
-            // The check uses the original case but the store uses lowercase, so keys that differ
-            // only in case overwrite each other.
-            if (!basekeys.ContainsKey(ks))
+            // The store is lowercase, so the check is too; the first key registered stays.
+            if (!basekeys.ContainsKey(ks.ToLower()))
             {
                 basekeys[ks.ToLower()] = key;
             }
@@ -881,13 +884,15 @@ namespace BeltaRia
     class RegFile : IEnumerable
     {
 	    private object _ro;
-	    public RegFile(object ro)
+	    private string _tree;
+	    public RegFile(object ro, string tree = "SYSTEM")
 	    {
 	        _ro = ro;
+	        _tree = tree;
         }
 	    public IEnumerator GetEnumerator()
 	    {
-		    return new RegFileEnumerator(_ro);
+		    return new RegFileEnumerator(_ro, _tree);
 	    }
     }
 }
