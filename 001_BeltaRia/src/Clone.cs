@@ -50,13 +50,12 @@ namespace BeltaRia
                 // file.
                 CopyFile(sysTempFile, destNtfs, _windir, 1);
 
-                FileStream fs = File.Open(sysTempFile, FileMode.Open, FileAccess.ReadWrite);
-
-                MergeRegString(platform, fs);
-
                 // The temp file must be closed before it is read back into the image, or the copy
                 // would open it while the merge still holds it.
-                fs.Dispose();
+                using (FileStream fs = File.Open(sysTempFile, FileMode.Open, FileAccess.ReadWrite))
+                {
+                    MergeRegString(platform, fs);
+                }
 
                 // The old hive is deleted first and then recreated with FileMode.Create, so the
                 // image ends up with the merged hive in its place.
@@ -65,6 +64,7 @@ namespace BeltaRia
                 // Direction 0 copies the local file back and also applies the local file's
                 // attributes and security descriptor to the hive in the image.
                 CopyFile(sysTempFile, destNtfs, _windir, 0);
+                File.Delete(sysTempFile);
 
                 if (CheckDriverPath(drvpath))
                 {
@@ -241,25 +241,31 @@ namespace BeltaRia
             PhysicalVolumeInfo sysPhyVol = null;
             PhysicalVolumeInfo osPhyVol = null;
 
-            // Every volume is opened and checked. When several volumes match, the last match wins,
-            // both for the BCD volume and for the OS volume.
+            // Every NTFS volume is opened and checked, and closed again; other file systems are
+            // skipped. When several volumes match, the last match wins, both for the BCD volume
+            // and for the OS volume.
             foreach (PhysicalVolumeInfo phyVol in phyVols)
             {
-                NtfsFileSystem tempntfs = new NtfsFileSystem(phyVol.Open());
-                string bootfile = @"\boot\BCD";
-                string osfile = @"\Windows";
-                string sysDir = @"\Windows\system32";
-                if (tempntfs.Exists(bootfile))
+                using (Stream volStream = phyVol.Open())
                 {
-                    sysPhyVol = phyVol;
-                    destNtfs = tempntfs;
-                }
+                    if (!NtfsFileSystem.Detect(volStream))
+                        continue;
+                    using (NtfsFileSystem tempntfs = new NtfsFileSystem(volStream))
+                    {
+                        string bootfile = @"\boot\BCD";
+                        string osfile = @"\Windows";
+                        string sysDir = @"\Windows\system32";
+                        if (tempntfs.Exists(bootfile))
+                        {
+                            sysPhyVol = phyVol;
+                        }
 
-                if (tempntfs.Exists(osfile) && tempntfs.Exists(sysDir))
-                {
-                    osPhyVol = phyVol;
+                        if (tempntfs.Exists(osfile) && tempntfs.Exists(sysDir))
+                        {
+                            osPhyVol = phyVol;
+                        }
+                    }
                 }
-
             }
 
             if (sysPhyVol == null)
@@ -268,6 +274,8 @@ namespace BeltaRia
                 return;
             }
 
+            using (Stream sysStream = sysPhyVol.Open())
+            using (destNtfs = new NtfsFileSystem(sysStream))
             using (Stream bcdstream = destNtfs.OpenFile(@"\boot\BCD", FileMode.Open, FileAccess.ReadWrite))
             {
                 using (DiscUtils.Registry.RegistryHive bcd = new DiscUtils.Registry.RegistryHive(bcdstream))
@@ -318,14 +326,21 @@ namespace BeltaRia
             PhysicalVolumeInfo sysPhyVol = null;
 
             string sysfile = @"\Windows\System32\config\SYSTEM";
-            // The volume holding the SYSTEM hive is chosen; if several hold one, the last volume
-            // wins.
+            // The NTFS volume holding the SYSTEM hive is chosen; if several hold one, the last
+            // volume wins. Other file systems are skipped, and each volume is closed again.
             foreach (PhysicalVolumeInfo phyVol in phyVols)
             {
-                NtfsFileSystem tempntfs = new NtfsFileSystem(phyVol.Open());
-                if (tempntfs.FileExists(sysfile))
+                using (Stream volStream = phyVol.Open())
                 {
-                    sysPhyVol = phyVol;
+                    if (!NtfsFileSystem.Detect(volStream))
+                        continue;
+                    using (NtfsFileSystem tempntfs = new NtfsFileSystem(volStream))
+                    {
+                        if (tempntfs.FileExists(sysfile))
+                        {
+                            sysPhyVol = phyVol;
+                        }
+                    }
                 }
             }
 
@@ -336,76 +351,79 @@ namespace BeltaRia
                 return;
             }
 
-            DiscFileSystem fs = new NtfsFileSystem(sysPhyVol.Open());
+            using (Stream sysStream = sysPhyVol.Open())
+            using (DiscFileSystem fs = new NtfsFileSystem(sysStream))
+            {
             
-            string AWSXenPackageUninstallDoneDir = @"\Program Files\Amazon\Xentools";
-            if (fs.DirectoryExists(AWSXenPackageUninstallDoneDir))
-            {
-                fs.DeleteDirectory(AWSXenPackageUninstallDoneDir, true);
-            }
-
-            //delete system file: C:\Windows\System32\drivers\xenXXX.sys 
-            string[] sysdrvStrs = new string[]{"xenfilt.sys",         
-                                               "xenbus.sys",
-                                               "xen.sys",
-                                               "xeniface.sys",
-                                               "xenvbd.sys",
-                                               "xendisk.sys",
-                                               "xencrsh.sys",
-                                               "xennet.sys",
-                                               "xenvif.sys"};
-            string tmpPath = @"\Windows\system32\drivers\";
-
-            foreach(string temp in sysdrvStrs)
-            {
-                string rmitem = tmpPath + temp;
-                if (fs.FileExists(rmitem))
+                string AWSXenPackageUninstallDoneDir = @"\Program Files\Amazon\Xentools";
+                if (fs.DirectoryExists(AWSXenPackageUninstallDoneDir))
                 {
-                    fs.DeleteFile(rmitem);
+                    fs.DeleteDirectory(AWSXenPackageUninstallDoneDir, true);
                 }
-            }
 
-            //delete XENBUS, xendisk, xenfilt, xeniface, xennet, xenvbd, xenvif on both control set 1 and 2
-            string[] xenDrvStrs = new string[]{"XENBUS",
-                                                "xendisk",
-                                                "xenfilt",
-                                                "xeniface",
-                                                "xennet",
-                                                "xenvbd",
-                                                "xenvif"
-                                                };
-            string[] ctlSetStrs = new string[]{"ControlSet001",
-                                               "ControlSet002"};
-            string[] classguidStrs = new string[]{"{4d36e97d-e325-11ce-bfc1-08002be10318}",
-                                                  "{4D36E96A-E325-11CE-BFC1-08002BE10318}"};
-            using (Stream hivestream = fs.OpenFile(sysfile, FileMode.Open, FileAccess.ReadWrite))
-            {
-                using (DiscUtils.Registry.RegistryHive hive = new DiscUtils.Registry.RegistryHive(hivestream))
+                //delete system file: C:\Windows\System32\drivers\xenXXX.sys 
+                string[] sysdrvStrs = new string[]{"xenfilt.sys",         
+                                                   "xenbus.sys",
+                                                   "xen.sys",
+                                                   "xeniface.sys",
+                                                   "xenvbd.sys",
+                                                   "xendisk.sys",
+                                                   "xencrsh.sys",
+                                                   "xennet.sys",
+                                                   "xenvif.sys"};
+                string tmpPath = @"\Windows\system32\drivers\";
+
+                foreach(string temp in sysdrvStrs)
                 {
-                    // Only ControlSet001 and ControlSet002 are cleaned; other control sets and
-                    // CurrentControlSet aliases are left as they are.
-                    foreach (string ctl in ctlSetStrs)
+                    string rmitem = tmpPath + temp;
+                    if (fs.FileExists(rmitem))
                     {
-                        foreach (string drv in xenDrvStrs)
+                        fs.DeleteFile(rmitem);
+                    }
+                }
+
+                //delete XENBUS, xendisk, xenfilt, xeniface, xennet, xenvbd, xenvif on both control set 1 and 2
+                string[] xenDrvStrs = new string[]{"XENBUS",
+                                                    "xendisk",
+                                                    "xenfilt",
+                                                    "xeniface",
+                                                    "xennet",
+                                                    "xenvbd",
+                                                    "xenvif"
+                                                    };
+                string[] ctlSetStrs = new string[]{"ControlSet001",
+                                                   "ControlSet002"};
+                string[] classguidStrs = new string[]{"{4d36e97d-e325-11ce-bfc1-08002be10318}",
+                                                      "{4D36E96A-E325-11CE-BFC1-08002BE10318}"};
+                using (Stream hivestream = fs.OpenFile(sysfile, FileMode.Open, FileAccess.ReadWrite))
+                {
+                    using (DiscUtils.Registry.RegistryHive hive = new DiscUtils.Registry.RegistryHive(hivestream))
+                    {
+                        // Only ControlSet001 and ControlSet002 are cleaned; other control sets and
+                        // CurrentControlSet aliases are left as they are.
+                        foreach (string ctl in ctlSetStrs)
                         {
-                            string delitemstr = ctl + @"\Services\" + drv;
-                            // The existence check keeps DeleteSubKeyTree from being called on a
-                            // missing key, so services that are absent are simply skipped.
-                            if (hive.Root.OpenSubKey(delitemstr) != null)
+                            foreach (string drv in xenDrvStrs)
                             {
-                                hive.Root.DeleteSubKeyTree(delitemstr);
+                                string delitemstr = ctl + @"\Services\" + drv;
+                                // The existence check keeps DeleteSubKeyTree from being called on a
+                                // missing key, so services that are absent are simply skipped.
+                                if (hive.Root.OpenSubKey(delitemstr) != null)
+                                {
+                                    hive.Root.DeleteSubKeyTree(delitemstr);
+                                }
                             }
-                        }
-                        //fix disk/diskdrive upper filter driver
-                        foreach (string guid in classguidStrs)
-                        {
-                            string tempStr = ctl + @"\Control\Class\" + guid;
-                            if (hive.Root.OpenSubKey(tempStr) != null)
+                            //fix disk/diskdrive upper filter driver
+                            foreach (string guid in classguidStrs)
                             {
-                                // UpperFilters is replaced with an empty string for these two
-                                // class GUIDs, which drops every upper filter on them, not only
-                                // the Xen ones.
-                                hive.Root.OpenSubKey(tempStr).SetValue("UpperFilters", "");
+                                string tempStr = ctl + @"\Control\Class\" + guid;
+                                if (hive.Root.OpenSubKey(tempStr) != null)
+                                {
+                                    // UpperFilters is replaced with an empty string for these two
+                                    // class GUIDs, which drops every upper filter on them, not only
+                                    // the Xen ones.
+                                    hive.Root.OpenSubKey(tempStr).SetValue("UpperFilters", "");
+                                }
                             }
                         }
                     }
