@@ -21,18 +21,20 @@ namespace BeltaRia
 
 		public object ReadValue(string ValueName)
 		{
-			RegistryKey rk = _baseReg.OpenSubKey(_root);
-			if (rk == null) return null;
-			try
+			using (RegistryKey rk = _baseReg.OpenSubKey(_root))
 			{
-				// The name is upper-cased before lookup. Registry value names ignore case, so this
-				// does not change which value is found.
-				return rk.GetValue(ValueName.ToUpper());
-			}
-			catch (Exception e)
-			{
-				LogErrorMsg(e, "Reading value:" + ValueName);
-				return null;
+				if (rk == null) return null;
+				try
+				{
+					// The name is upper-cased before lookup. Registry value names ignore case, so this
+					// does not change which value is found.
+					return rk.GetValue(ValueName.ToUpper());
+				}
+				catch (Exception e)
+				{
+					LogErrorMsg(e, "Reading value:" + ValueName);
+					return null;
+				}
 			}
 		}
 
@@ -42,8 +44,8 @@ namespace BeltaRia
 			{
 				// CreateSubKey makes the key if it is missing, so a write to a new root succeeds
 				// without any prior setup.
-				RegistryKey rk = _baseReg.CreateSubKey(_root);
-				rk.SetValue(ValueName, Value);
+				using (RegistryKey rk = _baseReg.CreateSubKey(_root))
+					rk.SetValue(ValueName, Value);
 				return true;
 			}
 			catch (Exception e)
@@ -60,9 +62,11 @@ namespace BeltaRia
 				// This also creates the key when it is absent, so deleting from a missing root
 				// leaves an empty key behind. Deleting a value that is not there throws and
 				// returns false.
-				RegistryKey rk = _baseReg.CreateSubKey(_root);
-				if (rk == null) return true;
-				rk.DeleteValue(ValueName);
+				using (RegistryKey rk = _baseReg.CreateSubKey(_root))
+				{
+					if (rk == null) return true;
+					rk.DeleteValue(ValueName);
+				}
 				return true;
 			}
 			catch (Exception e)
@@ -76,9 +80,11 @@ namespace BeltaRia
 		{
 			try
 			{
-				RegistryKey rk = _baseReg.OpenSubKey(_root);
+				bool exists;
+				using (RegistryKey rk = _baseReg.OpenSubKey(_root))
+					exists = rk != null;
 				// A missing key counts as already deleted and returns true.
-				if (rk != null)
+				if (exists)
 					_baseReg.DeleteSubKeyTree(_root);
 				return true;
 			}
@@ -93,11 +99,13 @@ namespace BeltaRia
 		{
 			try
 			{
-				RegistryKey rk = _baseReg.OpenSubKey(_root);
-				if (rk != null)
-					return rk.SubKeyCount;
-				else
-					return 0;
+				using (RegistryKey rk = _baseReg.OpenSubKey(_root))
+				{
+					if (rk != null)
+						return rk.SubKeyCount;
+					else
+						return 0;
+				}
 			}
 			catch (Exception e)
 			{
@@ -111,13 +119,15 @@ namespace BeltaRia
 
 			try
 			{
-				RegistryKey rk = _baseReg.OpenSubKey(_root);
-				// Null means the key does not exist, while an empty array means a key with no
-				// subkeys. Callers must check for null.
-				if (rk != null)
-					return rk.GetSubKeyNames();
-				else
-					return null;
+				using (RegistryKey rk = _baseReg.OpenSubKey(_root))
+				{
+					// Null means the key does not exist, while an empty array means a key with no
+					// subkeys. Callers must check for null.
+					if (rk != null)
+						return rk.GetSubKeyNames();
+					else
+						return null;
+				}
 			}
 			catch (Exception e)
 			{
@@ -131,11 +141,13 @@ namespace BeltaRia
 
 			try
 			{
-				RegistryKey rk = _baseReg.OpenSubKey(_root);
-				if (rk != null)
-					return rk.GetValueNames();
-				else
-					return null;
+				using (RegistryKey rk = _baseReg.OpenSubKey(_root))
+				{
+					if (rk != null)
+						return rk.GetValueNames();
+					else
+						return null;
+				}
 			}
 			catch (Exception e)
 			{
@@ -148,11 +160,13 @@ namespace BeltaRia
 		{
 			try
 			{
-				RegistryKey rk = _baseReg.OpenSubKey(_root);
-				if (rk != null)
-					return rk.ValueCount;
-				else
-					return 0;
+				using (RegistryKey rk = _baseReg.OpenSubKey(_root))
+				{
+					if (rk != null)
+						return rk.ValueCount;
+					else
+						return 0;
+				}
 			}
 			catch (Exception e)
 			{
