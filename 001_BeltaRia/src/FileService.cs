@@ -369,41 +369,46 @@ namespace BeltaRia
       NtfsFileSystem destNtfs = new NtfsFileSystem(phyVols[0].Open());
       bool newdir = false;
 
-      int linkCount = hardLinkCount - 1;
-      string directory = dir;
-      if (_uniqueFiles.ContainsKey(fileId))
+      try
       {
-        destNtfs.CreateHardLink(_uniqueFiles[fileId], directory);
-      }
-      else
-      {
-        destNtfs.CreateDirectory(directory);
-        newdir = true;
-      }
-      string shortName = shortname;
-      if (!string.IsNullOrEmpty(shortName) && shortName != directory)
-      {
-        try
+        int linkCount = hardLinkCount - 1;
+        string directory = dir;
+        if (_uniqueFiles.ContainsKey(fileId))
         {
-          destNtfs.SetShortName(directory, shortName);
+          destNtfs.CreateHardLink(_uniqueFiles[fileId], directory);
         }
-        catch (Exception ex)
+        else
         {
-          LogHelper.Warn("CopyDir2Server", ex);
+          destNtfs.CreateDirectory(directory);
+          newdir = true;
         }
-        linkCount--;
-      }
-      if (newdir)
-      {
-        if (linkCount > 0)
+        string shortName = shortname;
+        if (!string.IsNullOrEmpty(shortName) && shortName != directory)
         {
-          _uniqueFiles[fileId] = directory;
+          try
+          {
+            destNtfs.SetShortName(directory, shortName);
+          }
+          catch (Exception ex)
+          {
+            LogHelper.Warn("CopyDir2Server", ex);
+          }
+          linkCount--;
         }
-      }
+        if (newdir)
+        {
+          if (linkCount > 0)
+          {
+            _uniqueFiles[fileId] = directory;
+          }
+        }
 
-      destNtfs.SetFileStandardInformation(directory, fileStandardInformation);
-
-      closeVhd(ji.filepath);
+        destNtfs.SetFileStandardInformation(directory, fileStandardInformation);
+      }
+      finally
+      {
+        closeVhd(ji.filepath);
+      }
 
       return newdir;
     }
@@ -418,7 +423,7 @@ namespace BeltaRia
       catch (Exception ex)
       {
         LogHelper.Error("CreateHardLink:" + dir + " " + refPath + "  " + ex.Message);
-        return;
+        throw;
       }
       return;
     }
@@ -433,7 +438,7 @@ namespace BeltaRia
       catch (Exception ex)
       {
         LogHelper.Error("CreateDirectory:" + dir + "    " + ex.Message);
-        return;
+        throw;
       }
 
       return;
@@ -450,7 +455,7 @@ namespace BeltaRia
       catch (Exception ex)
       {
         LogHelper.Error("SetAttributes:" + dir + "    " + ex.Message);
-        return;
+        throw;
       }
 
       return;
@@ -468,7 +473,7 @@ namespace BeltaRia
       catch (Exception ex)
       {
         LogHelper.Error("SetReparsePoint:" + dir + "   " + ex.Message);
-        return;
+        throw;
       }
 
       return;
@@ -487,7 +492,7 @@ namespace BeltaRia
       catch (Exception ex)
       {
         LogHelper.Error("SetSecurity:" + dir + "    " + ex.Message);
-        return;
+        throw;
       }
       return;
 
@@ -521,7 +526,7 @@ namespace BeltaRia
       catch (Exception ex)
       {
         LogHelper.Error("SetFileStandardInformation:" + dir + "  " + ex.Message);
-        return;
+        throw;
       }
 
       return;
@@ -547,12 +552,18 @@ namespace BeltaRia
 
       VolumeManager volumeMgr = new VolumeManager(vd);
 
-      Clone.Fix_BCD_File(volumeMgr);
-      Clone.RemoveAWSPVDriver(volumeMgr);
-      LogHelper.Info("FixBCDFile Over");
-      ji.WindowCloneMsg = "100%";
-      ji.Status = JobStatus.JS_CLONE_FINISH;
-      closeVhd(ji.filepath);
+      try
+      {
+        Clone.Fix_BCD_File(volumeMgr);
+        Clone.RemoveAWSPVDriver(volumeMgr);
+        LogHelper.Info("FixBCDFile Over");
+        ji.WindowCloneMsg = "100%";
+        ji.Status = JobStatus.JS_CLONE_FINISH;
+      }
+      finally
+      {
+        closeVhd(ji.filepath);
+      }
 
 
     }
@@ -625,6 +636,7 @@ namespace BeltaRia
       catch (Exception ex)
       {
         LogHelper.Error("UploadFiles EX: " + ex.Message);
+        return "ERROR";
       }
 
       return "OK";
@@ -752,6 +764,7 @@ namespace BeltaRia
       catch (Exception ex)
       {
         LogHelper.Error("UploadDisks EX: " + ex.Message);
+        return "ERROR";
       }
 
 
@@ -772,7 +785,7 @@ namespace BeltaRia
       catch (Exception ex)
       {
         LogHelper.Error("SetFileStandardInformation:" + fdi.filename + "  " + ex.Message);
-        return;
+        throw;
       }
     }
     // 创建文件夹

@@ -237,7 +237,8 @@ namespace DorleTia
         {
             if (batch.Count == 0)
                 return;
-            client.UploadDisks(batch);
+            if (client.UploadDisks(batch) != "OK")
+                throw new Exception("UploadDisks failed");
             sentBytes += batchBytes;
             batch.Clear();
             batchBytes = 0;
