@@ -77,7 +77,8 @@ namespace BeltaRia
         /// </summary>
         private void Bworker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            Console.WriteLine(e.Result.ToString());
+            // Result can only be read when the work did not throw.
+            Console.WriteLine(e.Error != null ? e.Error.Message : e.Result);
         }
 
         /// <summary>
@@ -155,7 +156,6 @@ namespace BeltaRia
             tb_srcip.Text = Utils.GetIP();
             tb_srcip.ReadOnly = true;
             tb_srcip.BorderStyle = BorderStyle.None;
-            tb_srcUsername.Text = System.Environment.UserName;
             tb_srcUsername.ReadOnly = true;
             tb_srcUsername.BorderStyle = BorderStyle.None;
             tb_srcPassword.BorderStyle = BorderStyle.None;
@@ -180,6 +180,8 @@ namespace BeltaRia
                 rb_linux.Checked = true;
                 OStypestr = OSType.linux;
             }
+            // Set after the OS buttons, whose change resets the user name to the OS default.
+            tb_srcUsername.Text = System.Environment.UserName;
             srcLoction = "local";
         }
         protected override void UpdateInfo()
@@ -245,6 +247,7 @@ namespace BeltaRia
                         bworker.RunWorkerAsync(param);
                         FormWait frmWait = new FormWait(bworker);
                         DialogResult dlgResult = frmWait.ShowDialog();
+                        frmWait.Dispose();
                         if (dlgResult == DialogResult.Cancel)
                         {
                             return false;
@@ -271,6 +274,7 @@ namespace BeltaRia
 
                         FormWait frmWait = new FormWait(bworker);
                         DialogResult dlgResult = frmWait.ShowDialog(this);
+                        frmWait.Dispose();
                         if (dlgResult == DialogResult.Cancel)
                         {
                             return false;
@@ -303,6 +307,7 @@ namespace BeltaRia
                     bworker.RunWorkerAsync(param);
                     FormWait frmWait = new FormWait(bworker);
                     DialogResult dlgResult = frmWait.ShowDialog(this);
+                    frmWait.Dispose();
                     if (dlgResult == DialogResult.Cancel)
                     {
                         return false;
@@ -335,20 +340,9 @@ namespace BeltaRia
         private void LoadLastLoginInfo()
         {
             // Runs on Load, after the constructor, so stored values replace the constructor
-            // defaults. Empty stored values leave the fields unchanged.
-            string val = ConfigHelper.LastIP;
-            if (!string.IsNullOrEmpty(val))
-                this.tb_srcip.Text = val;
-
-            val = ConfigHelper.LastUser;
-            if (!string.IsNullOrEmpty(val))
-                this.tb_srcUsername.Text = val;
-
-            val = ConfigHelper.LastPwd;
-            if (!string.IsNullOrEmpty(val))
-                this.tb_srcPassword.Text = val;
-
-            val = ConfigHelper.LastOSType;
+            // defaults. Empty stored values leave the fields unchanged. The OS type comes first,
+            // as switching it resets the user name.
+            string val = ConfigHelper.LastOSType;
             if (!string.IsNullOrEmpty(val))
             {
                 // The match is case-sensitive. Any stored value other than "linux" selects
@@ -359,18 +353,30 @@ namespace BeltaRia
                 else if (!osType && this.rb_windows.Checked != !osType)
                     this.rb_windows.Checked = !osType;
             }
+
+            val = ConfigHelper.LastIP;
+            if (!string.IsNullOrEmpty(val))
+                this.tb_srcip.Text = val;
+
+            val = ConfigHelper.LastUser;
+            if (!string.IsNullOrEmpty(val))
+                this.tb_srcUsername.Text = val;
+
+            val = ConfigHelper.LastPwd;
+            if (!string.IsNullOrEmpty(val))
+                this.tb_srcPassword.Text = val;
         }
         //保存本次登录源server登录信息
         private void SaveLastLoginInfo(TaskInfo taskInfo)
         {
-            // The raw text is stored here, but taskInfo gets the trimmed values below.
+            // The raw text is stored here, but taskInfo gets the trimmed IP and user below.
             // CheckNetwork later reads the untrimmed IP from ConfigHelper.
             ConfigHelper.LastIP = this.tb_srcip.Text;
             ConfigHelper.LastUser = this.tb_srcUsername.Text;
             ConfigHelper.LastPwd = this.tb_srcPassword.Text;
             ConfigHelper.LastOSType = (this.rb_linux.Checked ? "linux" : "windows");
 
-            taskInfo.password = this.tb_srcPassword.Text.Trim();
+            taskInfo.password = this.tb_srcPassword.Text;
             taskInfo.user = this.tb_srcUsername.Text.Trim();
             taskInfo.srcIP = this.tb_srcip.Text.Trim();
             if (this.rb_linux.Checked)
@@ -389,9 +395,11 @@ namespace BeltaRia
             // ConfigHelper.LastOSType, and both values are written here.
             SaveLastLoginInfo(taskInfo);
             DependenceScriptRemindForm remindWin = new DependenceScriptRemindForm(taskInfo.OStype);
+            DialogResult remindResult = remindWin.ShowDialog();
+            remindWin.Dispose();
             // Only an explicit No skips the steps below and stays on this page. Any other result,
             // including closing the dialog, goes on to the checks.
-            if (remindWin.ShowDialog() == DialogResult.No)
+            if (remindResult == DialogResult.No)
             {
 
             }
