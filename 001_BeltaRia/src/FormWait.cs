@@ -26,8 +26,14 @@ namespace BeltaRia
 
         private void Bworker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // Only the string "OK" means success. Any other Result stays shown until Cancel.
-            if (Object.Equals(e.Result, "OK"))
+            // A cancelled worker closes as Cancel. Only the string "OK" means success; an error's
+            // message or any other Result stays shown until Cancel.
+            if (e.Cancelled)
+            {
+                this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+                this.Close();
+            }
+            else if (e.Error == null && Object.Equals(e.Result, "OK"))
             {
                 this.DialogResult = System.Windows.Forms.DialogResult.OK;
                 this.Close();
@@ -36,7 +42,7 @@ namespace BeltaRia
             {
                 this.panel1.Visible = false;
                 this.panel2.Visible = true;
-                this.tb_info.Text = e.Result.ToString();
+                this.tb_info.Text = e.Error != null ? e.Error.Message : e.Result.ToString();
             }
         }
 
