@@ -164,6 +164,8 @@ namespace BeltaRia
                 if (taskInfo.OStype == BeltaRia.Common.OSType.linux)
                 {
                     LinuxCmdHelper helper = taskInfo.GetLinuxCmdHelper();
+                    // The image server started for the disk whose job is not recorded yet.
+                    int pqemupid = -1;
                     try
                     {
                         // Search start for the image server port. Each disk searches upward from
@@ -185,7 +187,7 @@ namespace BeltaRia
                             Console.WriteLine(nbdservercmd);
                             // The returned pid is stored on the job and is the handle to this
                             // local server.
-                            int pqemupid = Utils.StartProcess(qemuNbdPath, new string[] { nbdservercmd, diskfilepath });
+                            pqemupid = Utils.StartProcess(qemuNbdPath, new string[] { nbdservercmd, diskfilepath });
                             LogHelper.Info("exec command: " + qemuNbdPath + nbdservercmd + diskfilepath);
 
                             //set2 执行clone数据命令
@@ -204,6 +206,7 @@ namespace BeltaRia
                             // The job is recorded only after both sides have started, so it
                             // carries the real pid and port.
                             updateJobList(ci, diskfilepath, pqemupid, port);
+                            pqemupid = -1;
 
                             //step500：修改下一个port
                             port++;
@@ -212,6 +215,9 @@ namespace BeltaRia
                     catch (Exception e)
                     {
                         LogHelper.Error("linux Commit error: " + e.Message);
+                        // A server whose job was never recorded is stopped here.
+                        if (pqemupid != -1)
+                            Utils.KillProcess(pqemupid);
                         // Only the job created last is marked invalid. Jobs for earlier disks keep
                         // their status.
                         if (_currentJobItem != null)
@@ -266,6 +272,8 @@ namespace BeltaRia
         private void DoWindowsP2V(object param)
         {
             TaskInfo taskInfo = param as TaskInfo;
+            // This task's item: _currentTaskItem moves on when another task is committed.
+            TaskItem taskItem = _taskMgr.GetTaskByName(taskInfo.taskID);
             LogHelper.Info2("DoWindowsP2V begin");
             ServiceHost clnServiceHost = new ServiceHost(typeof(FileService));
             LogHelper.Info("host begin");
@@ -337,12 +345,16 @@ namespace BeltaRia
                 {
                     // A failed copy asks the user. Cancel marks the task and all its jobs failed
                     // and stops. Any other answer carries on to start the client.
-                    FormCommitBox fcommitbox = new FormCommitBox(taskInfo.taskID);
-                    DialogResult dr = fcommitbox.ShowDialog(MainForm);
+                    // The box is made and shown on the thread that owns the main window.
+                    DialogResult dr = (DialogResult)MainForm.Invoke(new Func<DialogResult>(() =>
+                    {
+                        FormCommitBox fcommitbox = new FormCommitBox(taskInfo.taskID);
+                        return fcommitbox.ShowDialog(MainForm);
+                    }));
                     if (dr == DialogResult.Cancel)
                     {
-                        _currentTaskItem.AllStatus = TaskStatus.TS_FAILED;
-                        _currentTaskItem.JobList.ForEach(j => { j.Status = JobStatus.JS_FAILED; j.errorMsg = "User canceled."; });
+                        taskItem.AllStatus = TaskStatus.TS_FAILED;
+                        taskItem.JobList.ForEach(j => { j.Status = JobStatus.JS_FAILED; j.errorMsg = "User canceled."; });
                         return;
                     }
                 }
@@ -366,14 +378,15 @@ namespace BeltaRia
                 {
                     clnServiceHost.Close();
                 }
-                if(_currentJobItem != null)
+                JobItem lastJob = taskItem != null && taskItem.JobList.Count > 0 ? taskItem.JobList[taskItem.JobList.Count - 1] : null;
+                if(lastJob != null)
                 {
-                    _currentJobItem.errorMsg = e.Message;
-                    _currentJobItem.Status = JobStatus.JS_INVALID;
+                    lastJob.errorMsg = e.Message;
+                    lastJob.Status = JobStatus.JS_INVALID;
                 }
-                if(_currentTaskItem != null)
+                if(taskItem != null)
                 {
-                    _currentTaskItem.AllStatus = TaskStatus.TS_FAILED;
+                    taskItem.AllStatus = TaskStatus.TS_FAILED;
                 }
             }
         }
