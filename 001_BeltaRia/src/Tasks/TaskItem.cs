@@ -347,8 +347,9 @@ namespace BeltaRia.Tasks
             }
             else
             {
-                // Goes straight to JS_FINISH, so Windows jobs skip the upload branch entirely.
-                jobItem.Status = JobStatus.JS_FINISH;
+                // As for Linux, the export is finished and the next check uploads the image when
+                // asked to.
+                jobItem.Status = JobStatus.JS_CLONE_FINISH;
                 ImportProgressCallback(jobItem, 0, 0, OSSHelper.ProgressStatus.CloneFinished);
             }
         }
