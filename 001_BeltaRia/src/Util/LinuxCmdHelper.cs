@@ -271,8 +271,8 @@ namespace BeltaRia.Util
         }
 
         /// <summary>
-        /// Returns null if any command throws, and discards the results of earlier commands;
-        /// GetLinuxInfo calls ToArray on this without a null check.
+        /// Returns null if any command throws, with the reason in ErrorMsg, and discards the
+        /// results of earlier commands.
         /// </summary>
         private List<string> ExecCommands(params string[] cmds)
         {
@@ -290,6 +290,7 @@ namespace BeltaRia.Util
             catch (Exception ex)
             {
                 LogHelper.Error("LinuxCmdHelper::ExecCommand Failed", ex);
+                ErrorMsg = ex.Message;
             }
             return null;
         }
@@ -521,20 +522,26 @@ namespace BeltaRia.Util
                 // uploaded.
                 if (File.Exists(nbdFilePath))
                 {
-                    ret = true;
                     Scp scp = new Scp(HostIP, UserName);
 
                     if (Password != null) scp.Password = Password;
-                    scp.Connect();
+                    try
+                    {
+                        scp.Connect();
 
-                    ExecCommand("rm -rf /root/nbd.ko");                    
-                    // The sleeps only give the rm and upload some time between steps; nothing is
-                    // waited on.
-                    Thread.Sleep(200);
-                    scp.Put(nbdFilePath, "/root/nbd.ko");
-                    Thread.Sleep(200);
-                    ExecCommand("insmod /root/nbd.ko max_part=16");
-                    scp.Close();
+                        ExecCommand("rm -rf /root/nbd.ko");                    
+                        // The sleeps only give the rm and upload some time between steps; nothing is
+                        // waited on.
+                        Thread.Sleep(200);
+                        scp.Put(nbdFilePath, "/root/nbd.ko");
+                        Thread.Sleep(200);
+                        // Loaded only when insmod succeeds.
+                        ret = IsExecCommandSuccess("insmod /root/nbd.ko max_part=16");
+                    }
+                    finally
+                    {
+                        scp.Close();
+                    }
                 }
 
                 return ret;
@@ -553,9 +560,15 @@ namespace BeltaRia.Util
                 LogHelper.Debug2("LinuxCmdHelper::CopyFile: {0} -> {1}", fromFilePath, toFilePath);
                 Scp scp = new Scp(HostIP, UserName);
                 if (Password != null) scp.Password = Password;
-                scp.Connect();
-                scp.Put(fromFilePath, toFilePath);
-                scp.Close();
+                try
+                {
+                    scp.Connect();
+                    scp.Put(fromFilePath, toFilePath);
+                }
+                finally
+                {
+                    scp.Close();
+                }
                 return true;
             }
             catch (Exception ex)
@@ -607,14 +620,20 @@ namespace BeltaRia.Util
                 Scp scp = new Scp(HostIP, UserName);
                 if (Password != null) scp.Password = Password;
 
-                scp.Connect();
+                try
+                {
+                    scp.Connect();
 
-                ExecCommand("rm -rf /root/p2v");
-                ExecCommand("rm -rf /tmp/nbd-client");
-                Thread.Sleep(500);
-                scp.Put(p2vpath, "/root/p2v");
-                scp.Put(localnbdcpath, "/tmp/nbd-client");
-                scp.Close();
+                    ExecCommand("rm -rf /root/p2v");
+                    ExecCommand("rm -rf /tmp/nbd-client");
+                    Thread.Sleep(500);
+                    scp.Put(p2vpath, "/root/p2v");
+                    scp.Put(localnbdcpath, "/tmp/nbd-client");
+                }
+                finally
+                {
+                    scp.Close();
+                }
             }
             catch (Exception ex)
             {
@@ -651,9 +670,8 @@ namespace BeltaRia.Util
             LogHelper.Debug("cat /tmp/p2v_CheckResult.txt:" + ret, null);
             string[] rets = ret.Split(new char[] { '\n' });
 
-            // Leaves out the last two split elements, so a FAILED on the final line of the file is
-            // not counted.
-            for (int i = 0; i < rets.Length - 2; i++)
+            // Every line counts, the final one too.
+            for (int i = 0; i < rets.Length; i++)
             {
                 if (rets[i].Contains("FAILED"))
                 {
@@ -732,7 +750,8 @@ namespace BeltaRia.Util
         {
             string hostname = "hostname";
             string diskinfo = "df -hPT | awk '!/tmpfs|iso9660|devpts|debugfs|rootfs|sysfs|proc/ '";
-            return ExecCommands(hostname, diskinfo).ToArray();
+            List<string> ret = ExecCommands(hostname, diskinfo);
+            return ret == null ? null : ret.ToArray();
         }
 
         /// <summary>
