@@ -236,6 +236,10 @@ namespace BeltaRia
                     }
 
                 }
+
+                // The searchers and their results hold WMI resources until disposed.
+                foreach (IDisposable d in new IDisposable[] { objs, objpartitions, objDisks, objgetspace, disks, partitions, LogicalDisk, getspace })
+                    d.Dispose();
         }
 
         private static string GetDriveLetter(ManagementObjectCollection objDisks, string inp)
@@ -427,6 +431,8 @@ namespace BeltaRia
             if (!lch.Connected)
                 return lch.ErrorMsg;
             string[] linfo = lch.GetLinuxInfo();
+            if (linfo == null)
+                return lch.ErrorMsg;
             // The first element of the Linux info holds the host name with a trailing newline; the
             // second holds df-style output parsed below.
             ti.hostname = linfo[0].TrimEnd(new char[] { '\n' });
@@ -473,11 +479,10 @@ namespace BeltaRia
                     part.IsSystem = true;
                 }
 				part.OriginTotalSpace = Utils.SizeParse(dvinfo[2].ToString());
-                // Unlike the Windows path, the suggested size is applied to every Linux partition,
-                // not only the system one, falling back to the real size when it parses to zero or
-                // less.
+                // As on the Windows path, the suggested size is applied only to the system
+                // partition, falling back to the real size when it parses to zero or less.
                 string suggSpace = ConfigHelper.SuggestSpace.ToString() + "G";
-                if (!String.IsNullOrEmpty(suggSpace))
+                if (part.IsSystem && !String.IsNullOrEmpty(suggSpace))
                 {
                     part.Size = Utils.SizeParse(suggSpace);
                     if (part.Size <= 0)
@@ -538,7 +543,7 @@ namespace BeltaRia
             /// The values are powers of two used as exponents in ConvertSize, for example SIZE_GB
             /// divides by 2^30.
             /// </summary>
-            SIZE_B = 1,
+            SIZE_B = 0,
             SIZE_KB = 10,
             SIZE_MB = 20,
             SIZE_GB = 30,
@@ -597,8 +602,8 @@ namespace BeltaRia
 
         public static double ConvertSize(double size, SizeUnit su = SizeUnit.SIZE_B)
         {
-            // Units outside the defined range, and SIZE_B itself, fall back to SIZE_B, which still
-            // divides by 2 and rounds to one decimal.
+            // Units outside the defined range fall back to SIZE_B, which leaves the size as it is,
+            // rounded to one decimal.
             if (su > SizeUnit.SIZE_EB || su <= SizeUnit.SIZE_B)
                 su = SizeUnit.SIZE_B;
             
