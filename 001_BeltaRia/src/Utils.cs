@@ -14,7 +14,7 @@ namespace BeltaRia
         // 小于1G，那么单位M，否则单位G
         public enum SizeUnit
         {
-            SIZE_B = 1,
+            SIZE_B = 0,
             SIZE_KB = 10,
             SIZE_MB = 20,
             SIZE_GB = 30,
@@ -109,9 +109,11 @@ namespace BeltaRia
             {
                 IPAddress address = IPAddress.Parse(DestIpOrName.Trim());
                 IPEndPoint iep = new IPEndPoint(address, port);
-                TcpClient tcpC = new TcpClient();
-                tcpC.Connect(iep);
-                tcpC.Close();
+                using (TcpClient tcpC = new TcpClient())
+                {
+                    tcpC.Connect(iep);
+                    tcpC.Close();
+                }
             }
             catch (Exception )
             {
@@ -417,8 +419,8 @@ namespace BeltaRia
 #endregion
         public static double ConvertSize(double size, SizeUnit su = SizeUnit.SIZE_B)
         {
-            // An out-of-range unit, and SIZE_B itself, divide by 2^1, so byte counts are halved;
-            // SIZE_KB..SIZE_EB divide by 2^10..2^60.
+            // An out-of-range unit falls back to SIZE_B, which divides by 2^0 and leaves byte
+            // counts as they are; SIZE_KB..SIZE_EB divide by 2^10..2^60.
             if (((int)su >60) || (int)su <=1)
                 su = SizeUnit.SIZE_B;
             return Math.Round(size / Math.Pow(2, (int)su), 1);
