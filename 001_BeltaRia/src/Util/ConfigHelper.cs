@@ -1,4 +1,7 @@
+using System;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using System.Windows.Forms;
 
 namespace BeltaRia.Util {
@@ -28,6 +31,32 @@ namespace BeltaRia.Util {
             }
         }
 
+        /// <summary>
+        /// Passwords and keys are stored encrypted for the current user (DPAPI), in base64.
+        /// </summary>
+        private static string Protect(string value) {
+            if (string.IsNullOrEmpty(value))
+                return value;
+            return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(value), null, DataProtectionScope.CurrentUser));
+        }
+        /// <summary>
+        /// A value that is not such a cipher text, as one saved in plain text before, reads as it
+        /// is and is encrypted when next saved.
+        /// </summary>
+        private static string Unprotect(string value) {
+            if (string.IsNullOrEmpty(value))
+                return value;
+            try {
+                return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(value), null, DataProtectionScope.CurrentUser));
+            }
+            catch (FormatException) {
+                return value;
+            }
+            catch (CryptographicException) {
+                return value;
+            }
+        }
+
         public static string LastIP {
             get { return GetAppSettingsValue("last_ip"); }
             set { SetAppSettingsValue("last_ip", value); }
@@ -37,8 +66,8 @@ namespace BeltaRia.Util {
             set { SetAppSettingsValue("last_user", value); }
         }
         public static string LastPwd {
-            get { return GetAppSettingsValue("last_pwd"); }
-            set { SetAppSettingsValue("last_pwd", value); }
+            get { return Unprotect(GetAppSettingsValue("last_pwd")); }
+            set { SetAppSettingsValue("last_pwd", Protect(value)); }
         }
         public static string LastOutDir {
             get { return GetAppSettingsValue("last_out_dir"); }
@@ -70,8 +99,8 @@ namespace BeltaRia.Util {
             set { SetAppSettingsValue("access_id", value); }
         }
         public static string SecretKey {
-            get { return GetAppSettingsValue("secret_key"); }
-            set { SetAppSettingsValue("secret_key", value); }
+            get { return Unprotect(GetAppSettingsValue("secret_key")); }
+            set { SetAppSettingsValue("secret_key", Protect(value)); }
         }
         public static string BucketName {
             get { return GetAppSettingsValue("bucket_name"); }
