@@ -25,6 +25,7 @@ namespace Aliyun.Acs.Ecs.Model.V20140526
             public string OSSBucket { get; set; }
             public string OSSObject { get; set; }
             public string Format { get; set; }
+            public string Device { get; set; }
         }
 
         internal override ImportImageResponse Answer(string regionId)
@@ -50,7 +51,7 @@ namespace Aliyun.Acs.Ecs.Model.V20140526
             {
                 { "RegionId", regionId }, { "ImageName", ImageName }, { "Description", Description },
                 { "OSType", OSType }, { "Platform", Platform }, { "OSSBucket", m1.OSSBucket }, { "OSSObject", m1.OSSObject },
-                { "Format", m1.Format }, { "DiskImageSize", m1.DiskImageSize?.ToString() }, { "TaskId", response.TaskId },
+                { "Format", m1.Format }, { "Device", m1.Device }, { "DiskImageSize", m1.DiskImageSize?.ToString() }, { "TaskId", response.TaskId },
             });
             EcsStore.Write(EcsStore.TaskFile(response.TaskId), new Dictionary<string, string>
             {

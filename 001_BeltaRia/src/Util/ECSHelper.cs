@@ -105,12 +105,14 @@ namespace BeltaRia.Util
             req.Description = imageInfo.Description;
             req.OSType = imageInfo.OSType;
             req.Platform = imageInfo.Platform;
+            req.RegionId = imageInfo.Region;
 
             ImportImageRequest.DiskDeviceMapping wto = new ImportImageRequest.DiskDeviceMapping();
             wto.DiskImageSize = imageInfo.DiskDeviceMapping1DiskImSize;
             wto.OSSBucket = imageInfo.DiskDeviceMapping1OSSBucket;
             wto.OSSObject = imageInfo.DiskDeviceMapping1OSSObject;
             wto.Format = imageInfo.DiskDeviceMapping1Format;
+            wto.Device = imageInfo.DiskDeviceMapping1Device;
             // The request always carries exactly one disk mapping.
             List<ImportImageRequest.DiskDeviceMapping> wtoList = new List<ImportImageRequest.DiskDeviceMapping>();
             wtoList.Add(wto);
@@ -167,9 +169,9 @@ namespace BeltaRia.Util
                 dt = null;
             }
 
-            // This runs after the catch as well, so a failure returns null with ErrorMsg empty;
-            // callers can only tell failure by the null.
-            ErrorMsg = "";
+            // Cleared only on success, so a failure keeps its reason.
+            if (dt != null)
+                ErrorMsg = "";
             return dt;
         }
 
