@@ -250,9 +250,9 @@ namespace BeltaRia
             {
                 return "Windows Server 2016";
             }
-            // The checks run in order. "7" or "10" would match many strings, such as "2017", so
-            // the server years are tested first.
-            if (OSVersion.Contains("7"))
+            // The checks run in order, the server years first. Windows 7 is matched by name, as a
+            // bare "7" also turns up in Windows 10 build numbers.
+            if (OSVersion.Contains("Windows 7"))
             {
                 return "Windows 7";
             }
