@@ -9,9 +9,8 @@ namespace BeltaRia.Forms
         public PdfHelpForm()
         {
             InitializeComponent();
-            // The relative path resolves against the current working directory, which may differ
-            // from the executable's folder.
-            pdfViewer_Help.LoadDocument("./P2V_User_Guide.pdf");
+            // The guide ships beside the executable, whatever the working directory.
+            pdfViewer_Help.LoadDocument(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "P2V_User_Guide.pdf"));
         }
 
         private void PdfHelpForm_Load(object sender, EventArgs e)
