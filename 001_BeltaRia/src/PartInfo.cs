@@ -176,9 +176,9 @@ namespace BeltaRia
         {
             get
             {
-                // The getter ignores the stored value and always builds the name from DiskIndex,
-                // e.g. DiskIndex 2 gives "disk2".
-                return "disk"+DiskIndex;
+                // An assigned name is kept; without one the name is built from DiskIndex, e.g.
+                // DiskIndex 2 gives "disk2".
+                return _volumeName ?? "disk"+DiskIndex;
             }
            set
             {

@@ -64,8 +64,9 @@ namespace BeltaRia
                 // tell an empty directory from an error.
                 return ((Sftp)_sshCp).GetFileList(path);
             }
-            catch
+            catch (System.Exception ex)
             {
+                LogHelper.Error("SFTPHelper::GetFileList Failed", ex);
                 return null;
             }
         }

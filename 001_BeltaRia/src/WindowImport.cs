@@ -322,7 +322,7 @@ namespace BeltaRia
 
             string strObjectName = _taskInfo.OSName + "_" + _taskInfo.hostname + "_" + _taskInfo.srcIP;
             //名字不支持"空格"
-            strObjectName = (strObjectName.Replace('.', '_').Replace(' ', '_')) + "_" + DateTime.Now.ToString("yyyyMMddhhmmss");
+            strObjectName = (strObjectName.Replace('.', '_').Replace(' ', '_')) + "_" + DateTime.Now.ToString("yyyyMMddHHmmss");
             textBox_object_name.Text = strObjectName;
             string description = "OS Type: " + _taskInfo.OSName + " HostName: " + _taskInfo.hostname + " HostIP: " + _taskInfo.srcIP;
             textBox_object_desc.Text = description;

@@ -295,6 +295,10 @@ namespace BeltaRia
             {
                 components.Dispose();
             }
+            if (disposing && _listTimer != null)
+            {
+                _listTimer.Dispose();
+            }
             base.Dispose(disposing);
         }
 

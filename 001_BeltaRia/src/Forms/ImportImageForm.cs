@@ -166,7 +166,7 @@ namespace BeltaRia.Forms
             else if (speed > 1024.0)
                 return (speed / 1024).ToString("0.00") + "kb/s";
             else
-                return speed.ToString("0.00") + "kb/s";
+                return speed.ToString("0.00") + "b/s";
         }
 
         /// <summary>
