@@ -348,6 +348,21 @@ namespace BeltaRia.Tests
         }
 
         [Fact]
+        public void AnImportGoesToTheRegionItNames()
+        {
+            Bucket("beta", "oss-cn-beijing");
+            Directory.CreateDirectory(Path.Combine(_store, "buckets", "beta", "objects"));
+            File.WriteAllBytes(Path.Combine(_store, "buckets", "beta", "objects", "disk.vhd"), new byte[512]);
+            var ecs = new ECSHelper(new Aliyun.Acs.Core.DefaultAcsClient(Aliyun.Acs.Core.Profile.DefaultProfile.GetProfile("cn-hangzhou", Id, Secret)));
+            var res = ecs.ImportImage(new ECSHelper.ImageInfo
+            {
+                Region = "cn-beijing", ImageName = "img", DiskDeviceMapping1OSSBucket = "beta", DiskDeviceMapping1OSSObject = "disk.vhd", DiskDeviceMapping1Format = "VHD"
+            });
+            Assert.True(res != null, ecs.ErrorMsg);
+            Assert.Equal("cn-beijing", res.RegionId);
+        }
+
+        [Fact]
         public void AnImportOfAMissingObjectEndsImportStoped()
         {
             Bucket("alpha", "oss-cn-hangzhou");

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -93,11 +95,30 @@ namespace BeltaRia.Tests
 
                 Assert.Equal(new[] { "127.0.0.1", "root", Password, "linux" },
                     new[] { ConfigHelper.LastIP, ConfigHelper.LastUser, ConfigHelper.LastPwd, ConfigHelper.LastOSType });
+                // the password is kept encrypted in the settings file
+                Assert.DoesNotContain(Password, File.ReadAllText(ConfigurationManager.OpenExeConfiguration(Application.ExecutablePath).FilePath));
                 WizardController.Instance.BeginWizard();
                 WindowSourceSys again = (WindowSourceSys)form.tp_p2v.Controls[0];
                 Assert.Equal("127.0.0.1", Ui.Find<TextBox>(again, "tb_srcip").Text);
                 Assert.Equal(Password, Ui.Find<TextBox>(again, "tb_srcPassword").Text);
                 task.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void TheWaitDialogShowsTheErrorOfAReadThatThrows()
+        {
+            BackgroundWorker worker = new BackgroundWorker();
+            worker.DoWork += (s, e) => { throw new InvalidOperationException("source read failed"); };
+            using (FormWait wait = new FormWait(worker))
+            {
+                worker.RunWorkerAsync();
+                DialogResult result = DialogResult.None;
+                DateTime end = DateTime.Now.AddSeconds(10);
+                List<string> texts = Ui.Answer(() => result = wait.ShowDialog(),
+                    f => f == wait && !Ui.Find<Control>(f, "tb_info").Visible && DateTime.Now < end ? (DialogResult?)null : DialogResult.Cancel);
+                Assert.Equal(new[] { "source read failed" }, texts);
+                Assert.Equal(DialogResult.Cancel, result);
             }
         }
 
@@ -178,7 +199,8 @@ namespace BeltaRia.Tests
             const double M = 1048576, G = 1024 * M;
             Assert.Equal(new[] { 252 * G, 1.5 * 1024 * G, 7.5 * M, 50 * G }, ti.pilist.Select(p => p.OriginTotalSpace));
             Assert.Equal(new[] { 14 * G, 512 * M, 10 * G, 2.5 * G }, ti.pilist.Select(p => p.UsedSpace));
-            Assert.All(ti.pilist, p => Assert.Equal(ConfigHelper.SuggestSpace * G, p.Size));
+            // only the system partition takes the suggested size
+            Assert.Equal(new[] { ConfigHelper.SuggestSpace * G, 1.5 * 1024 * G, 7.5 * M, 50 * G }, ti.pilist.Select(p => p.Size));
         }
 
         [Fact]
@@ -213,7 +235,7 @@ namespace BeltaRia.Tests
                 Assert.True(helper.Connected, helper.ErrorMsg);
                 File.WriteAllText("/root/p2v", "#!/bin/sh\necho 'Check tar: OK'\necho 'Check qemu-io: FAILED, qemu-io not found'\n"
                     + "echo 'Check /tmp writable: FAILED, cannot write to /tmp'\necho 'Environment check: FAILED'\n");
-                Assert.Equal("Check qemu-io: FAILED, qemu-io not found\nCheck /tmp writable: FAILED, cannot write to /tmp\n", helper.CheckEnv());
+                Assert.Equal("Check qemu-io: FAILED, qemu-io not found\nCheck /tmp writable: FAILED, cannot write to /tmp\nEnvironment check: FAILED\n", helper.CheckEnv());
                 Assert.True(helper.ProCopy());
                 Assert.Equal("", helper.CheckEnv());
             }
@@ -221,6 +243,17 @@ namespace BeltaRia.Tests
             {
                 ti.Disconnect();
             }
+        }
+
+        [Fact]
+        public void ADroppedSessionReadsNoSourceInfo()
+        {
+            TaskInfo ti = new TaskInfo(0);
+            LinuxCmdHelper helper = ti.GetLinuxCmdHelper("127.0.0.1", "root", Password, "");
+            Assert.Equal(2, helper.GetLinuxInfo().Length);
+            helper.Disconnect();
+            Assert.Null(helper.GetLinuxInfo());
+            Assert.False(string.IsNullOrEmpty(helper.ErrorMsg));
         }
 
         [Fact]

@@ -27,13 +27,13 @@ namespace BeltaRia.Tests
             Program.RegisterDiskTypes();
             Configuration host = ConfigurationManager.OpenExeConfiguration(Application.ExecutablePath);
             Configuration program = ConfigurationManager.OpenExeConfiguration(Path.Combine(ProgramDir, "BeltaRia.exe"));
+            // Each key is set afresh, also one an earlier run left: Mono's Save writes no
+            // appSettings at all when none of them changed.
             foreach (KeyValueConfigurationElement e in program.AppSettings.Settings)
             {
-                if (!host.AppSettings.Settings.AllKeys.Contains(e.Key))
-                {
-                    host.AppSettings.Settings.Add(e.Key, e.Value);
-                    _addedKeys.Add(e.Key);
-                }
+                host.AppSettings.Settings.Remove(e.Key);
+                host.AppSettings.Settings.Add(e.Key, e.Value);
+                _addedKeys.Add(e.Key);
             }
             host.Save();
         }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -61,11 +62,21 @@ namespace BeltaRia.Tests
             {
                 form.Show();
                 Control viewer = null;
-                Ui.Answer(Menu(form, "menu_help").PerformClick, f =>
+                // started from another folder, as from a shortcut
+                string workDir = Environment.CurrentDirectory;
+                Environment.CurrentDirectory = Path.GetTempPath();
+                try
                 {
-                    viewer = Ui.Find<Control>(f, "pdfViewer_Help");
-                    return DialogResult.Cancel;
-                });
+                    Ui.Answer(Menu(form, "menu_help").PerformClick, f =>
+                    {
+                        viewer = Ui.Find<Control>(f, "pdfViewer_Help");
+                        return DialogResult.Cancel;
+                    });
+                }
+                finally
+                {
+                    Environment.CurrentDirectory = workDir;
+                }
                 Assert.Equal("Page 1", viewer.Controls.OfType<ListBox>().Single().Items.Cast<string>().Single());
                 Assert.StartsWith("P2V_User_Guide.pdf", viewer.Controls.OfType<Label>().Single().Text);
             }

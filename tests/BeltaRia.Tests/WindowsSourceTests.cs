@@ -7,9 +7,11 @@ using System.Reflection;
 using System.Security.AccessControl;
 using System.ServiceModel;
 using System.Text;
+using System.Windows.Forms;
 using BeltaRia.Common;
 using BeltaRia.Tasks;
 using DiscUtils;
+using DiscUtils.Fat;
 using DiscUtils.Ntfs;
 using DiscUtils.Partitions;
 using DiscUtils.Registry;
@@ -55,6 +57,7 @@ namespace BeltaRia.Tests
                 Assert.Equal(new[] { "C:", "D:" }, job.volumelist);
                 Assert.Equal("VHD", job.vdformat);
                 Assert.Equal(Path.GetFileName(ji.filepath), job.filename);
+                Assert.StartsWith("Windows 10_64_", job.filename);
 
                 // the source disk's MBR (boot code and table) and its length, as DorleTia reads them
                 byte[] mbr = new byte[512];
@@ -79,20 +82,26 @@ namespace BeltaRia.Tests
                     CreationTime = created, LastAccessTime = created, LastWriteTime = created, ChangeTime = created,
                     FileAttributes = FileAttributes.Directory | FileAttributes.Hidden
                 };
-                client.UploadDisks(new List<Client.FileDiskInfo>
+                Assert.Equal("OK", client.UploadDisks(new List<Client.FileDiskInfo>
                 {
                     Entry(job.jobid, 2, @"\Data", dirTimes.FileAttributes, dirTimes, rsdcode: sd),
                     Entry(job.jobid, 1, @"\Data\a.txt", times.FileAttributes, times, Encoding.ASCII.GetBytes("hello"), sd),
                     Entry(job.jobid, 0, @"\b.txt", times.FileAttributes, times, refPath: @"\Data\a.txt"),
                     Entry(job.jobid, 3, @"\Data", dirTimes.FileAttributes, dirTimes),
-                });
+                }));
+                // a file that cannot be written fails its batch
+                Assert.Equal("ERROR", client.UploadDisks(new List<Client.FileDiskInfo> { Entry(job.jobid, 1, @"\NoDir\c.txt", times.FileAttributes, times, new byte[1], sd) }));
                 client.UpdateProgress(job.jobid, "42%");
                 Assert.Equal("42%", ji.WindowCloneMsg);
+                // an export at 100% is finished, and the next check uploads it or ends the job
+                client.UpdateProgress(job.jobid, "100%");
+                TaskItem task = TaskMgr.Instance().GetTaskByName(ti.taskID);
+                task.tmr_CheckStatus();
+                Assert.Equal(JobStatus.JS_CLONE_FINISH, ji.Status);
 
                 client.FixBCDFileRemote(job.jobid);
                 client.Close();
                 Assert.Equal(JobStatus.JS_CLONE_FINISH, ji.Status);
-                TaskItem task = TaskMgr.Instance().GetTaskByName(ti.taskID);
                 task.tmr_CheckStatus();
                 task.tmr_CheckStatus();
                 Assert.Equal(JobStatus.JS_FINISH, ji.Status);
@@ -200,6 +209,8 @@ namespace BeltaRia.Tests
             "  04,05,\\\r\n" +
             "  ff\r\n" +
             "\"Big\"=hex(b):08,07,06,05,04,03,02,01\r\n" +
+            "\"Drive\"=\"C:\\\\boot\"\r\n" +
+            "\"a=b\"=\"x=y\"\r\n" +
             "\r\n" +
             "[HKEY_LOCAL_MACHINE\\SYSTEM\\CurrentControlSet\\services\\wintvio\\Parameters]\r\n" +
             "@=\"default\"\r\n";
@@ -208,11 +219,11 @@ namespace BeltaRia.Tests
         public void RegFileLinesBecomeKeysInBothControlSetsAndTypedValues()
         {
             List<object> items = new RegFile(new MemoryStream(Encoding.ASCII.GetBytes(Reg))).Cast<object>().ToList();
-            Assert.Equal(9, items.Count);
+            Assert.Equal(11, items.Count);
 
             RegKey svc = Assert.IsType<RegKey>(items[0]);
             Assert.Equal(new[] { @"\ControlSet001\services\wintvio", @"\ControlSet002\services\wintvio" }, svc.Key);
-            RegValue[] v = items.Skip(1).Take(6).Cast<RegValue>().ToArray();
+            RegValue[] v = items.Skip(1).Take(8).Cast<RegValue>().ToArray();
             Assert.All(v, x => Assert.Same(svc, x.Key));
             Assert.Equal(new object[] { "Type", RegistryValueType.Dword, 1 }, new object[] { v[0].Name, v[0].Type, v[0].Value });
             Assert.Equal(@"system32\drivers\wintvio.sys", v[1].Value);
@@ -222,10 +233,13 @@ namespace BeltaRia.Tests
             Assert.Equal(new object[] { "Blob", RegistryValueType.Binary }, new object[] { v[4].Name, v[4].Type });
             Assert.Equal(new byte[] { 1, 2, 3, 4, 5, 0xff }, v[4].Value);
             Assert.Equal(RegistryValueType.QWord, v[5].Type);
+            // a quoted string with a ':' in it, and '=' in a name and in a string
+            Assert.Equal(new object[] { "Drive", RegistryValueType.String, @"C:\boot" }, new object[] { v[6].Name, v[6].Type, v[6].Value });
+            Assert.Equal(new object[] { "a=b", "x=y" }, new object[] { v[7].Name, v[7].Value });
 
-            RegKey par = Assert.IsType<RegKey>(items[7]);
+            RegKey par = Assert.IsType<RegKey>(items[9]);
             Assert.Equal(@"\ControlSet002\services\wintvio\Parameters", par.Key[1]);
-            RegValue def = Assert.IsType<RegValue>(items[8]);
+            RegValue def = Assert.IsType<RegValue>(items[10]);
             Assert.Equal(new object[] { "", "default" }, new object[] { def.Name, def.Value });
         }
 
@@ -248,6 +262,79 @@ namespace BeltaRia.Tests
             }
         }
 
+        [Fact]
+        public void BootFixPassesOverAVolumeThatIsNotNtfsAndTakesTheXenDriversOut()
+        {
+            TaskInfo ti = RecordWindowsTask("C:");
+            JobItem ji = TaskMgr.Instance().GetTaskByName(ti.taskID).JobList[0];
+            using (VirtualDisk disk = VirtualDisk.CreateDisk("VHD", "dynamic", ji.filepath, 64 * MB, null, null))
+            {
+                BiosPartitionTable table = BiosPartitionTable.Initialize(disk);
+                table.Create(16 * MB, WellKnownPartitionType.WindowsFat, true);
+                table.Create(40 * MB, WellKnownPartitionType.WindowsNtfs, false);
+                FatFileSystem.FormatPartition(disk, 0, "RESERVED").Dispose();
+                using (NtfsFileSystem ntfs = NtfsFileSystem.Format(new VolumeManager(disk).GetLogicalVolumes()[1], "Windows", (byte[])null))
+                {
+                    ntfs.CreateDirectory(@"\boot");
+                    ntfs.OpenFile(@"\boot\BCD", FileMode.Create).Dispose();
+                    ntfs.CreateDirectory(@"\Windows\System32\config");
+                    ntfs.CreateDirectory(@"\Windows\System32\drivers");
+                    ntfs.OpenFile(@"\Windows\System32\drivers\xenvbd.sys", FileMode.Create).Dispose();
+                    using (Stream s = ntfs.OpenFile(@"\Windows\System32\config\SYSTEM", FileMode.Create, FileAccess.ReadWrite))
+                    using (RegistryHive h = new RegistryHive(s))
+                        h.Root.CreateSubKey(@"ControlSet001\Services\xenvbd");
+                }
+            }
+
+            new FileService().FixBCDFileRemote(ji.GetJobName());
+
+            Assert.Equal(JobStatus.JS_CLONE_FINISH, ji.Status);
+            using (VirtualDisk disk = VirtualDisk.OpenDisk(ji.filepath, FileAccess.Read))
+            using (NtfsFileSystem ntfs = new NtfsFileSystem(new BiosPartitionTable(disk).Partitions[1].Open()))
+            {
+                Assert.False(ntfs.FileExists(@"\Windows\System32\drivers\xenvbd.sys"));
+                using (Stream s = ntfs.OpenFile(@"\Windows\System32\config\SYSTEM", FileMode.Open, FileAccess.Read))
+                    Assert.Null(new RegistryHive(s).Root.OpenSubKey(@"ControlSet001\Services\xenvbd"));
+            }
+        }
+
+        [Fact]
+        public void GroupPolicyScriptIsWrittenUnderTheScriptsKeys()
+        {
+            MemoryStream hive = new MemoryStream();
+            Assert.True(RegKey.InstallGroupPolicyScript(hive, "C:", "start.bat", "-q"));
+            RegistryKey root = new RegistryHive(hive).Root;
+            foreach (string view in new[] { "", @"Wow6432Node\" })
+                foreach (string branch in new[] { "Scripts", @"State\Machine\Scripts" })
+                {
+                    string gp = view + @"Microsoft\Windows\CurrentVersion\Group Policy\" + branch;
+                    Assert.NotNull(root.OpenSubKey(gp + @"\Shutdown"));
+                    Assert.Equal(@"C:\Windows\System32\GroupPolicy\Machine", root.OpenSubKey(gp + @"\Startup\0").GetValue("FileSysPath"));
+                    RegistryKey script = root.OpenSubKey(gp + @"\Startup\0\0");
+                    Assert.Equal(new object[] { "start.bat", "-q", 0L }, new[] { script.GetValue("Script"), script.GetValue("Parameters"), script.GetValue("ExecTime") });
+                }
+        }
+
+        [Fact]
+        public void AFailedPushFailsItsOwnTaskAndNotOneCommittedMeanwhile()
+        {
+            TaskInfo first = RecordWindowsTask("C:");
+            TaskInfo second = null;
+            // The push stops at its first step here (the client's runtime files do not ship); another
+            // task is committed while its error is shown.
+            List<string> texts = Ui.Answer(() => Invoke(WizardController.Instance, "DoWindowsP2V", first), f =>
+            {
+                second = second ?? RecordWindowsTask("D:");
+                return DialogResult.OK;
+            });
+            Assert.Single(texts);
+            TaskItem failed = TaskMgr.Instance().GetTaskByName(first.taskID), other = TaskMgr.Instance().GetTaskByName(second.taskID);
+            Assert.Equal(TaskStatus.TS_FAILED, failed.AllStatus);
+            Assert.Equal(JobStatus.JS_INVALID, failed.JobList.Last().Status);
+            Assert.NotEqual(TaskStatus.TS_FAILED, other.AllStatus);
+            Assert.All(other.JobList, j => Assert.Equal(JobStatus.JS_VALID, j.Status));
+        }
+
         /// <summary>
         /// A Windows task with one disk holding the given volumes (the first the boot one, 64 MiB
         /// each), recorded as MainWorkMethod and DoWindowsP2V record it.
@@ -259,6 +346,7 @@ namespace BeltaRia.Tests
             ti.srcLoction = "remote";
             ti.srcIP = "127.0.0.1";
             ti.Systembite = "64";
+            ti.OSVersion = "Microsoft Windows 10 Pro 10.0.17763";
             ti.destpath = _dir;
             ti.vdformat = "VHD";
             ti.taskID = "Task-" + string.Format("{0,-4:D4}", ti.ID);   // as WindowSummary names it
