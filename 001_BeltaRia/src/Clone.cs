@@ -354,7 +354,6 @@ namespace BeltaRia
             using (Stream sysStream = sysPhyVol.Open())
             using (DiscFileSystem fs = new NtfsFileSystem(sysStream))
             {
-            
                 string AWSXenPackageUninstallDoneDir = @"\Program Files\Amazon\Xentools";
                 if (fs.DirectoryExists(AWSXenPackageUninstallDoneDir))
                 {
