@@ -17,7 +17,7 @@ namespace BeltaRia.Tests
     public class ProgramFixture : IDisposable
     {
         public static readonly string RepoRoot = FindRepoRoot();
-        public static readonly string ProgramDir = Path.Combine(RepoRoot, "001_BeltaRia", "bin", "Debug");
+        public static readonly string ProgramDir = Path.Combine(RepoRoot, "BeltaRia", "bin", "Debug");
         private readonly List<string> _addedKeys = new List<string>();
 
         public ProgramFixture()
