@@ -118,7 +118,7 @@ namespace BeltaRia
                         _type = RegistryValueType.Dword;
                         // The dword data is always parsed as base 16, so "dword:10" becomes 16. A
                         // value above 7fffffff overflows and throws.
-                        _value = (int)Convert.ToInt32(kt[1], 16);
+                        _value = Convert.ToInt32(kt[1], 16);
                         break;
 
                     case "hex(0)":
