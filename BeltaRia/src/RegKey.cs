@@ -561,7 +561,7 @@ namespace BeltaRia
 	    }
         public static void RegisterKeyObject(string clsinst, RegKey key)
         {
-            DriverKeyObj obja = null;
+            DriverKeyObj drvobj = null;
             List<RegKey> oldkeys = null;
 
             // Instance names are normalized so that Driver values from hardware keys match the
@@ -570,20 +570,20 @@ namespace BeltaRia
             
             if (drvdict.ContainsKey(clsinst))
             {
-                obja = drvdict[clsinst];
+                drvobj = drvdict[clsinst];
             }
             else
             {
-                obja = new DriverKeyObj();
-                drvdict[clsinst] = obja;
+                drvobj = new DriverKeyObj();
+                drvdict[clsinst] = drvobj;
             }
 
             if (key.IsHwKey)
-                obja.AddHwKey(key);
+                drvobj.AddHwKey(key);
             else if (key.IsClassKey)
-                obja.AddClassKey(key);
+                drvobj.AddClassKey(key);
             else if (key.IsServiceKey)
-                obja.AddServiceKey(key);
+                drvobj.AddServiceKey(key);
 
             if (oldkeys != null)
             {
