@@ -711,10 +711,10 @@ namespace BeltaRia
 
         public void dump_reg(RegistryKey root, int level)
         {
-            foreach (RegistryKey _bs in root.SubKeys)
+            foreach (RegistryKey subkey in root.SubKeys)
             {
-                print_reg_key(_bs, level);
-                dump_reg(_bs, level + 1);
+                print_reg_key(subkey, level);
+                dump_reg(subkey, level + 1);
             }
         }
 
