@@ -94,31 +94,31 @@ namespace BeltaRia
 
             if (isCheckStatus)
             {
-                upload_statuslist();
+                update_statuslist();
             }
             else
             {
                 StopCheckStatusTimer();
 
-                upload_statuslist();
+                update_statuslist();
             }
         }
 
 
 
-        private void upload_statuslist()
+        private void update_statuslist()
         {
-            upload_listview_tasklist();
-            upload_listview_joblist();
+            update_listview_tasklist();
+            update_listview_joblist();
         }
 
         //刷新这个界面任务的列表
-        private void upload_listview_tasklist()
+        private void update_listview_tasklist()
         {
             loadTask2ListView();
         }
         //刷新这个界面作业的列表
-        private void upload_listview_joblist()
+        private void update_listview_joblist()
         {            
             loadJob2ListView();           
         }
@@ -167,7 +167,7 @@ namespace BeltaRia
 
         private void cb_task_SelectedIndexChanged(object sender, EventArgs e)
         {
-            upload_statuslist();
+            update_statuslist();
         }
 
         //将后台的task一条一条的加到当前的列表中来，task的名称是唯一的，
@@ -233,7 +233,7 @@ namespace BeltaRia
         /// </summary>
         private void WindowListBase_VisibleChanged(object sender, EventArgs e)
         {
-            upload_statuslist();
+            update_statuslist();
         }
 
         /// <summary>
