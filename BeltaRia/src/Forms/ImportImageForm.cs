@@ -331,8 +331,8 @@ namespace BeltaRia.Forms
                 case OSSHelper.ProgressStatus.Uploading:
                 case OSSHelper.ProgressStatus.ImportedCreating:
                     {
-                        var datiemSpan = DateTime.Now.Subtract(_progressParam.BeginTime);
-                        label_cost_time.Text = $"已花时间：{datiemSpan.Hours:D2}:{datiemSpan.Minutes:D2}:{datiemSpan.Seconds:D2}";
+                        var elapsed = DateTime.Now.Subtract(_progressParam.BeginTime);
+                        label_cost_time.Text = $"已花时间：{elapsed.Hours:D2}:{elapsed.Minutes:D2}:{elapsed.Seconds:D2}";
                         // TotalCount stays 0 until the helper reports a total. This branch keeps
                         // the division below from dividing by zero.
                         if (_progressParam.TotalCount == 0)
@@ -362,8 +362,8 @@ namespace BeltaRia.Forms
                                 // size. Example: Begin 10, Complete 30 and PartSize 1,048,576 give
                                 // 21 parts, which is 22,020,096 bytes.
                                 var partial_size = (_progressParam.CompleteCount - _progressParam.BeginCompleteCount + 1) * OSSHelper.Instance.PartSize;
-                                label_speed.Text = "速度：" + GetSpeedString(partial_size, datiemSpan.TotalSeconds);
-                                var speed = partial_size / datiemSpan.TotalSeconds;
+                                label_speed.Text = "速度：" + GetSpeedString(partial_size, elapsed.TotalSeconds);
+                                var speed = partial_size / elapsed.TotalSeconds;
                                 // Remaining parts divided by bytes per second, times the part
                                 // size, then truncated. Example: 70 parts left after 22,020,096
                                 // bytes in 20 s gives 1,101,004.8 B/s, and 70 / 1,101,004.8 ×
@@ -443,9 +443,9 @@ namespace BeltaRia.Forms
             }
             else
             {
-                var table2 = new DataTable();
-                table2.Columns.Add(new DataColumn("UploadId", typeof(string)));
-                table2.Columns.Add(new DataColumn("Key", typeof(string)));
+                var resumeTable = new DataTable();
+                resumeTable.Columns.Add(new DataColumn("UploadId", typeof(string)));
+                resumeTable.Columns.Add(new DataColumn("Key", typeof(string)));
                 foreach (DataRow row in table.Rows)
                 {
                     var uploadId = row["UploadId"].ToString();
@@ -455,14 +455,14 @@ namespace BeltaRia.Forms
                     // resuming reads that file again.
                     if (file != null && System.IO.File.Exists(file))
                     {
-                        table2.Rows.Add(new object[]{ uploadId, row["Key"]});
+                        resumeTable.Rows.Add(new object[]{ uploadId, row["Key"]});
 
                     }
                 }
-                comboBox_resume_list.DataSource = table2;
+                comboBox_resume_list.DataSource = resumeTable;
                 comboBox_resume_list.DisplayMember = "Key";
                 comboBox_resume_list.ValueMember = "UploadId";
-                if (table2.Rows.Count > 0)
+                if (resumeTable.Rows.Count > 0)
                 {
                     comboBox_resume_list.SelectedIndex = 0;
                     var uploadId = comboBox_resume_list.SelectedValue.ToString();
