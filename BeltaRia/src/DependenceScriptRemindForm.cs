@@ -18,11 +18,11 @@ namespace BeltaRia
             {
                 // The path is built from the application's startup folder, so the script must ship
                 // beside the executable.
-                scriprtPath = Application.StartupPath.ToString() + "\\linux-client\\dependencescript\\auto_check_dependence.sh";
+                scriprtPath = Application.StartupPath + "\\linux-client\\dependencescript\\auto_check_dependence.sh";
             }
             else if (this.ostype == Common.OSType.windows)
             {
-                scriprtPath = Application.StartupPath.ToString() + "\\\\windows-client\\\\dependencescript\\\\dependencescript.zip";
+                scriprtPath = Application.StartupPath + "\\\\windows-client\\\\dependencescript\\\\dependencescript.zip";
             }
         }
 
