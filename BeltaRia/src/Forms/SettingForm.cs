@@ -41,14 +41,11 @@ namespace BeltaRia.Forms
         {
             // Setting Value throws if a stored setting lies outside the control's range: 0–500,
             // 1–100 and 100–99999 respectively.
-            int configValue = ConfigHelper.SuggestSpace;
-            numericUpDown_suggest_size.Value = configValue;
+            numericUpDown_suggest_size.Value = ConfigHelper.SuggestSpace;
 
-            int thread_count = ConfigHelper.ThreadCount;
-            numericUpDown_thread_count.Value = thread_count;
+            numericUpDown_thread_count.Value = ConfigHelper.ThreadCount;
 
-            long part_size = ConfigHelper.PartSizeKB;
-            numericUpDown_part_size.Value = part_size;
+            numericUpDown_part_size.Value = ConfigHelper.PartSizeKB;
         }
     }
 }
