@@ -171,7 +171,6 @@ namespace BeltaRia
                     _regionBucketsList = new Dictionary<string, List<string>>();
                 else
                     _regionBucketsList.Clear();
-                var allregion = new List<string>();
                 foreach (DataRow row in dt.Rows)
                 {
                     string bucket = row["Name"].ToString();
