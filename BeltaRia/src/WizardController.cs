@@ -113,14 +113,14 @@ namespace BeltaRia
             else//the last windows
             {
                 // Commit in a background-worker:
-                BackgroundWorker McdBackWorker = new BackgroundWorker();
+                BackgroundWorker commitWorker = new BackgroundWorker();
                 // Both handlers must be attached before RunWorkerAsync, or DoWork would not run.
-                McdBackWorker.DoWork += new DoWorkEventHandler(this.BackWorker_DoWork);
-                McdBackWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.BackWorker_RunWorkerCompleted);
-                McdBackWorker.RunWorkerAsync(taskInfo);
+                commitWorker.DoWork += new DoWorkEventHandler(this.BackWorker_DoWork);
+                commitWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.BackWorker_RunWorkerCompleted);
+                commitWorker.RunWorkerAsync(taskInfo);
 
                 // FormWait is used to not start a new operation untill this is finished
-                FormWait frmWait = new FormWait(McdBackWorker, "正在提交任务，请等待...");
+                FormWait frmWait = new FormWait(commitWorker, "正在提交任务，请等待...");
                 // Modal, so no new operation starts until the worker ends or the user cancels.
                 DialogResult dr = frmWait.ShowDialog();
 
