@@ -250,9 +250,9 @@ namespace BeltaRia
                 else if (taskInfo.OStype == BeltaRia.Common.OSType.windows)//windows
                 {
                     LogHelper.Debug("DoCloneP2V begin!");
-                    Thread cloneLinuxP2VThread = new Thread(DoWindowsP2V);
-                    cloneLinuxP2VThread.Start(taskInfo);
-                    taskInfo.AddThread(cloneLinuxP2VThread);
+                    Thread cloneWindowsP2VThread = new Thread(DoWindowsP2V);
+                    cloneWindowsP2VThread.Start(taskInfo);
+                    taskInfo.AddThread(cloneWindowsP2VThread);
                 }
             }
             return true;
