@@ -347,11 +347,11 @@ namespace BeltaRia
             {
                 // The match is case-sensitive. Any stored value other than "linux" selects
                 // Windows.
-                bool osType = val == "linux";
-                if (osType && this.rb_linux.Checked != osType)
-                    this.rb_linux.Checked = osType;
-                else if (!osType && this.rb_windows.Checked != !osType)
-                    this.rb_windows.Checked = !osType;
+                bool isLinux = val == "linux";
+                if (isLinux && this.rb_linux.Checked != isLinux)
+                    this.rb_linux.Checked = isLinux;
+                else if (!isLinux && this.rb_windows.Checked != !isLinux)
+                    this.rb_windows.Checked = !isLinux;
             }
 
             val = ConfigHelper.LastIP;
