@@ -46,7 +46,7 @@ namespace BeltaRia
         /// These defaults match the initial UI state: Linux is checked in the designer, Remote is
         /// checked in the designer, and the constructor sets combo index 1, which gives "V2V".
         /// </summary>
-        private OSType OStypestr = OSType.linux;
+        private OSType osType = OSType.linux;
         private String srcLoction = "remote";
         private String transType = "V2V";
         private IContainer components = null;
@@ -173,12 +173,12 @@ namespace BeltaRia
                     }
                 }
                 rb_windows.Checked = true;
-                OStypestr = OSType.windows;
+                osType = OSType.windows;
             }
             else
             {
                 rb_linux.Checked = true;
-                OStypestr = OSType.linux;
+                osType = OSType.linux;
             }
             // Set after the OS buttons, whose change resets the user name to the OS default.
             tb_srcUsername.Text = System.Environment.UserName;
@@ -187,7 +187,7 @@ namespace BeltaRia
         protected override void UpdateInfo()
         {
             _taskInfo.srcIP = tb_srcip.Text.Trim();
-            _taskInfo.OStype = OStypestr;
+            _taskInfo.OStype = osType;
             _taskInfo.transType = transType;
             _taskInfo.srcLoction = srcLoction;
             _taskInfo.user = tb_srcUsername.Text.Trim();
@@ -499,7 +499,7 @@ namespace BeltaRia
         {
             if (rb_windows.Checked)
             {
-                OStypestr = OSType.windows;
+                osType = OSType.windows;
                 this.tb_srcUsername.Text = "Administrator";
                 if (rb_remote.Checked)
                 {
@@ -512,7 +512,7 @@ namespace BeltaRia
             else if (rb_linux.Checked)
             {
                 this.tb_srcUsername.Text = "root";
-                OStypestr = OSType.linux;
+                osType = OSType.linux;
 
                 button_select_private_key.Visible = false;
                 textBox_private_key.Visible = false;
