@@ -45,7 +45,7 @@ namespace BeltaRia
         /// Prev is hidden on the first window. On the last window Next is relabelled "Submit"; on
         /// the others it reads "Next" and is enabled.
         /// </summary>
-        public void DisableButton()
+        public void UpdateButtons()
         {
             if (_Controller == null)
                 return;

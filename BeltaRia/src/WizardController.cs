@@ -483,7 +483,7 @@ namespace BeltaRia
             win.SetTaskInfo(CurrentTaskInfo);
             MainForm.tp_p2v.Controls.Add(win); // add the contol to the form
             win.OnShowWindow(); // let the window manage itself
-            win.DisableButton();
+            win.UpdateButtons();
         }//End ShowWindow
 
         /// <summary>
