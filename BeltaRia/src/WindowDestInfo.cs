@@ -13,7 +13,7 @@ namespace BeltaRia
 {
     public partial class WindowDestInfo : WindowBase
     {
-        private string file = "";
+        private string exclude = "";
         /// <summary>
         /// Matches rb_vhd being checked at design time.
         /// </summary>
@@ -121,7 +121,7 @@ namespace BeltaRia
         {
             _taskInfo.destpath = tb_imagedir.Text;
             _taskInfo.vdformat = vdformatstr;
-            _taskInfo.exclude = file;
+            _taskInfo.exclude = exclude;
             dgv_dest.CommitEdit(DataGridViewDataErrorContexts.Commit);
             _taskInfo.AddCloneInfoList();
         }
