@@ -619,7 +619,7 @@ namespace BeltaRia
             // 
             // btn_next
             // 
-            this.btn_next.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(193)))), ((int)(((byte)(222)))));
+            this.btn_next.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(0, 193, 222);
             resources.ApplyResources(this.btn_next, "btn_next");
             // 
             // gpb_windows
@@ -636,7 +636,7 @@ namespace BeltaRia
             // lb_source
             // 
             resources.ApplyResources(this.lb_source, "lb_source");
-            this.lb_source.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(193)))), ((int)(((byte)(222)))));
+            this.lb_source.ForeColor = System.Drawing.Color.FromArgb(0, 193, 222);
             // 
             // cb_srctype
             // 
@@ -702,10 +702,10 @@ namespace BeltaRia
             // 
             resources.ApplyResources(this.rb_linux, "rb_linux");
             this.rb_linux.Checked = true;
-            this.rb_linux.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))));
-            this.rb_linux.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(193)))), ((int)(((byte)(222)))));
+            this.rb_linux.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(192, 255, 255);
+            this.rb_linux.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(0, 193, 222);
             this.rb_linux.FlatAppearance.MouseDownBackColor = System.Drawing.Color.Cyan;
-            this.rb_linux.FlatAppearance.MouseOverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))));
+            this.rb_linux.FlatAppearance.MouseOverBackColor = System.Drawing.Color.FromArgb(128, 255, 255);
             this.rb_linux.Name = "rb_linux";
             this.rb_linux.TabStop = true;
             this.rb_linux.UseVisualStyleBackColor = true;

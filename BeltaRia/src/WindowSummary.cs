@@ -180,7 +180,7 @@ namespace BeltaRia
             // 
             // btn_next
             // 
-            this.btn_next.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(193)))), ((int)(((byte)(222)))));
+            this.btn_next.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(0, 193, 222);
             resources.ApplyResources(this.btn_next, "btn_next");
             // 
             // gpb_windows
@@ -194,27 +194,27 @@ namespace BeltaRia
             // lb_2
             // 
             resources.ApplyResources(this.lb_2, "lb_2");
-            this.lb_2.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(193)))), ((int)(((byte)(222)))));
+            this.lb_2.ForeColor = System.Drawing.Color.FromArgb(0, 193, 222);
             // 
             // lb_1
             // 
             resources.ApplyResources(this.lb_1, "lb_1");
-            this.lb_1.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(193)))), ((int)(((byte)(222)))));
+            this.lb_1.ForeColor = System.Drawing.Color.FromArgb(0, 193, 222);
             // 
             // lb_sum
             // 
             resources.ApplyResources(this.lb_sum, "lb_sum");
-            this.lb_sum.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(193)))), ((int)(((byte)(222)))));
+            this.lb_sum.ForeColor = System.Drawing.Color.FromArgb(0, 193, 222);
             // 
             // lb_option
             // 
             resources.ApplyResources(this.lb_option, "lb_option");
-            this.lb_option.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(193)))), ((int)(((byte)(222)))));
+            this.lb_option.ForeColor = System.Drawing.Color.FromArgb(0, 193, 222);
             // 
             // lb_source
             // 
             resources.ApplyResources(this.lb_source, "lb_source");
-            this.lb_source.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(193)))), ((int)(((byte)(222)))));
+            this.lb_source.ForeColor = System.Drawing.Color.FromArgb(0, 193, 222);
             // 
             // tableLayoutPanel1
             // 
