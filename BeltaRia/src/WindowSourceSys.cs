@@ -46,7 +46,7 @@ namespace BeltaRia
         /// These defaults match the initial UI state: Linux is checked in the designer, Remote is
         /// checked in the designer, and the constructor sets combo index 1, which gives "V2V".
         /// </summary>
-        private OSType OStypestr = OSType.linux;
+        private OSType osType = OSType.linux;
         private String srcLoction = "remote";
         private String transType = "V2V";
         private IContainer components = null;
@@ -173,12 +173,12 @@ namespace BeltaRia
                     }
                 }
                 rb_windows.Checked = true;
-                OStypestr = OSType.windows;
+                osType = OSType.windows;
             }
             else
             {
                 rb_linux.Checked = true;
-                OStypestr = OSType.linux;
+                osType = OSType.linux;
             }
             // Set after the OS buttons, whose change resets the user name to the OS default.
             tb_srcUsername.Text = System.Environment.UserName;
@@ -187,7 +187,7 @@ namespace BeltaRia
         protected override void UpdateInfo()
         {
             _taskInfo.srcIP = tb_srcip.Text.Trim();
-            _taskInfo.OStype = OStypestr;
+            _taskInfo.OStype = osType;
             _taskInfo.transType = transType;
             _taskInfo.srcLoction = srcLoction;
             _taskInfo.user = tb_srcUsername.Text.Trim();
@@ -347,11 +347,11 @@ namespace BeltaRia
             {
                 // The match is case-sensitive. Any stored value other than "linux" selects
                 // Windows.
-                bool osType = val == "linux";
-                if (osType && this.rb_linux.Checked != osType)
-                    this.rb_linux.Checked = osType;
-                else if (!osType && this.rb_windows.Checked != !osType)
-                    this.rb_windows.Checked = !osType;
+                bool isLinux = val == "linux";
+                if (isLinux && this.rb_linux.Checked != isLinux)
+                    this.rb_linux.Checked = isLinux;
+                else if (!isLinux && this.rb_windows.Checked != !isLinux)
+                    this.rb_windows.Checked = !isLinux;
             }
 
             val = ConfigHelper.LastIP;
@@ -499,7 +499,7 @@ namespace BeltaRia
         {
             if (rb_windows.Checked)
             {
-                OStypestr = OSType.windows;
+                osType = OSType.windows;
                 this.tb_srcUsername.Text = "Administrator";
                 if (rb_remote.Checked)
                 {
@@ -512,7 +512,7 @@ namespace BeltaRia
             else if (rb_linux.Checked)
             {
                 this.tb_srcUsername.Text = "root";
-                OStypestr = OSType.linux;
+                osType = OSType.linux;
 
                 button_select_private_key.Visible = false;
                 textBox_private_key.Visible = false;
@@ -619,7 +619,7 @@ namespace BeltaRia
             // 
             // btn_next
             // 
-            this.btn_next.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(193)))), ((int)(((byte)(222)))));
+            this.btn_next.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(0, 193, 222);
             resources.ApplyResources(this.btn_next, "btn_next");
             // 
             // gpb_windows
@@ -636,7 +636,7 @@ namespace BeltaRia
             // lb_source
             // 
             resources.ApplyResources(this.lb_source, "lb_source");
-            this.lb_source.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(193)))), ((int)(((byte)(222)))));
+            this.lb_source.ForeColor = System.Drawing.Color.FromArgb(0, 193, 222);
             // 
             // cb_srctype
             // 
@@ -702,10 +702,10 @@ namespace BeltaRia
             // 
             resources.ApplyResources(this.rb_linux, "rb_linux");
             this.rb_linux.Checked = true;
-            this.rb_linux.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))));
-            this.rb_linux.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(193)))), ((int)(((byte)(222)))));
+            this.rb_linux.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(192, 255, 255);
+            this.rb_linux.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(0, 193, 222);
             this.rb_linux.FlatAppearance.MouseDownBackColor = System.Drawing.Color.Cyan;
-            this.rb_linux.FlatAppearance.MouseOverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))));
+            this.rb_linux.FlatAppearance.MouseOverBackColor = System.Drawing.Color.FromArgb(128, 255, 255);
             this.rb_linux.Name = "rb_linux";
             this.rb_linux.TabStop = true;
             this.rb_linux.UseVisualStyleBackColor = true;
