@@ -161,7 +161,7 @@ namespace BeltaRia.Util
         /// </summary>
         public LinuxOS CheckLinuxOS()
         {
-            LinuxOS x = LinuxOS.common;
+            LinuxOS os = LinuxOS.common;
             string ret = null;
             try
             {
@@ -187,10 +187,10 @@ namespace BeltaRia.Util
 
             if ("" != ret)
             {
-                x = LinuxOS.centos5;
+                os = LinuxOS.centos5;
             }
 
-            return x;
+            return os;
         }
 
 
@@ -427,8 +427,8 @@ namespace BeltaRia.Util
             // Walks the local directory tree. Each directory whose name parses as a kernel and
             // that holds a .ko file adds its first .ko with that version. A second match on the
             // same path would throw from Dictionary.Add.
-            string[] filesPath = Directory.GetDirectories(dirPath);
-            foreach (string path in filesPath)
+            string[] subDirs = Directory.GetDirectories(dirPath);
+            foreach (string path in subDirs)
             {
                 DirectoryInfo info = new DirectoryInfo(path);
                 KernelInfo kinfo = GetOSKernelInfo(info.Name);
@@ -742,8 +742,7 @@ namespace BeltaRia.Util
             // Keeps the text before the first ':' on each FAILED line; Enforcement lines are left
             // out.
             string cmd = "cat " + QuoteArg("/tmp/" + p2vLogFileName) + "  | grep FAILED | grep -v Enforcement |  cut -d ':' -f1";
-            string FaildInfo = ExecCommand(cmd);
-            return FaildInfo;
+            return ExecCommand(cmd);
         }
 
         public string[] GetLinuxInfo()
