@@ -107,16 +107,16 @@ namespace BeltaRia.Util
             req.Platform = imageInfo.Platform;
             req.RegionId = imageInfo.Region;
 
-            ImportImageRequest.DiskDeviceMapping wto = new ImportImageRequest.DiskDeviceMapping();
-            wto.DiskImageSize = imageInfo.DiskDeviceMapping1DiskImSize;
-            wto.OSSBucket = imageInfo.DiskDeviceMapping1OSSBucket;
-            wto.OSSObject = imageInfo.DiskDeviceMapping1OSSObject;
-            wto.Format = imageInfo.DiskDeviceMapping1Format;
-            wto.Device = imageInfo.DiskDeviceMapping1Device;
+            ImportImageRequest.DiskDeviceMapping mapping = new ImportImageRequest.DiskDeviceMapping();
+            mapping.DiskImageSize = imageInfo.DiskDeviceMapping1DiskImSize;
+            mapping.OSSBucket = imageInfo.DiskDeviceMapping1OSSBucket;
+            mapping.OSSObject = imageInfo.DiskDeviceMapping1OSSObject;
+            mapping.Format = imageInfo.DiskDeviceMapping1Format;
+            mapping.Device = imageInfo.DiskDeviceMapping1Device;
             // The request always carries exactly one disk mapping.
-            List<ImportImageRequest.DiskDeviceMapping> wtoList = new List<ImportImageRequest.DiskDeviceMapping>();
-            wtoList.Add(wto);
-            req.DiskDeviceMappings = wtoList;
+            List<ImportImageRequest.DiskDeviceMapping> mappings = new List<ImportImageRequest.DiskDeviceMapping>();
+            mappings.Add(mapping);
+            req.DiskDeviceMappings = mappings;
 
             try
             {
