@@ -121,14 +121,12 @@ namespace BeltaRia.Util
             try
             {
                 var ret = _ecsClient.GetAcsResponse<ImportImageResponse>(req);
-                ImportImageResponseInfo res = new ImportImageResponseInfo()
+                return new ImportImageResponseInfo()
                 {
                     ImageId = ret.ImageId,
                     RegionId = ret.RegionId,
                     TaskId = ret.TaskId
                 };
-
-                return res;
             }
             catch (Exception ex)
             {
@@ -186,14 +184,13 @@ namespace BeltaRia.Util
                 // Returns null on failure with ErrorMsg set; unlike ImportImage, nothing is
                 // logged.
                 var res = _ecsClient.GetAcsResponse<DescribeTaskAttributeResponse>(req);
-                TaskAttributeInfo info = new TaskAttributeInfo()
+                return new TaskAttributeInfo()
                 {
                     TaskStatus = res.TaskStatus,
                     TaskProcess = res.TaskProcess,
                     RegionId = res.RegionId,
                     TaskId = res.TaskId
                 };
-                return info;
             }
             catch (Exception ex)
             {
