@@ -11,8 +11,7 @@ namespace BeltaRia.Util {
         /// when the key is absent.
         /// </summary>
         public static string GetAppSettingsValue(string key) {
-            string s = Application.ExecutablePath;
-            System.Configuration.Configuration cfa = System.Configuration.ConfigurationManager.OpenExeConfiguration(s);
+            System.Configuration.Configuration cfa = System.Configuration.ConfigurationManager.OpenExeConfiguration(Application.ExecutablePath);
             if (cfa.AppSettings.Settings.AllKeys.Contains(key))
                 return cfa.AppSettings.Settings[key].Value;
             else
@@ -23,8 +22,7 @@ namespace BeltaRia.Util {
         /// nothing is saved. Each accepted call writes the file.
         /// </summary>
         public static void SetAppSettingsValue(string key, string value) {
-            string s = Application.ExecutablePath;
-            System.Configuration.Configuration cfa = System.Configuration.ConfigurationManager.OpenExeConfiguration(s);
+            System.Configuration.Configuration cfa = System.Configuration.ConfigurationManager.OpenExeConfiguration(Application.ExecutablePath);
             if (cfa.AppSettings.Settings.AllKeys.Contains(key)) {
                 cfa.AppSettings.Settings[key].Value = value;
                 cfa.Save();
