@@ -274,22 +274,22 @@ namespace BeltaRia.Tasks
 
         private void checkLinuxExportStatus(JobItem jobItem)
         {
-            LinuxCmdHelper linuxinfo = this.RelatedTaskInfo.GetLinuxCmdHelper();
+            LinuxCmdHelper linuxCmdHelper = this.RelatedTaskInfo.GetLinuxCmdHelper();
             //检查进度文件
             //SUCCEED FAILED 获取错误。
 
-            String outputFileDir = "p2v_" + jobItem.port + ".txt";
+            String p2vLogFileName = "p2v_" + jobItem.port + ".txt";
             
             String CloneStatus;
             // CheckP2VStatus returns "FAILED", "SUCCEED" or an empty string while the export is
             // still running; in that case CloneStatus gives the finer-grained phase.
-            String result = linuxinfo.CheckP2VStatus(outputFileDir, out CloneStatus);
+            String result = linuxCmdHelper.CheckP2VStatus(p2vLogFileName, out CloneStatus);
 
             //检查是否已经有了成功或者失败的部分
             if (result.Equals("FAILED"))
             {
                 jobItem.Status = JobStatus.JS_FAILED;
-                jobItem.errorMsg = linuxinfo.GetP2VFaildInfo(outputFileDir);
+                jobItem.errorMsg = linuxCmdHelper.GetP2VFaildInfo(p2vLogFileName);
                 // Stops the export process as soon as the progress file reports failure.
                 Utils.KillProcess(jobItem.pid);
                 ImportProgressCallback(jobItem, 0, 0, OSSHelper.ProgressStatus.CloneStoped);
