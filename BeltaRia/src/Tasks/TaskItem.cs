@@ -112,9 +112,9 @@ namespace BeltaRia.Tasks
 
         private void ImportProgressCallback(object param,long total, long complete, OSSHelper.ProgressStatus status)
         {
-            // The job arrives as the untyped callback state; a non-JobItem argument leaves temp
+            // The job arrives as the untyped callback state; a non-JobItem argument leaves job
             // null and the final assignment throws.
-            JobItem temp = param as JobItem;
+            JobItem job = param as JobItem;
             string msg = "准备中...";
             switch (status)
             {
@@ -164,7 +164,7 @@ namespace BeltaRia.Tasks
                     break;
                 case OSSHelper.ProgressStatus.UploadStoped:
                     msg = string.Format("上传异常");
-                    temp.uposs = OSSHelper.Instance.ErrorMsg;
+                    job.uposs = OSSHelper.Instance.ErrorMsg;
                     break;
                 case OSSHelper.ProgressStatus.ImportStoped:
                     msg = string.Format("导入异常");
@@ -179,7 +179,7 @@ namespace BeltaRia.Tasks
                     msg = string.Format("导入完成!");
                     break;
             }
-            temp.ProgressMsg = msg;
+            job.ProgressMsg = msg;
         }
 
 
