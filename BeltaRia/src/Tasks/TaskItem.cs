@@ -366,7 +366,7 @@ namespace BeltaRia.Tasks
                 //(int)任务系统盘容量=job文件大小/1024/1024/1024+1
                 int jobDiskSize = (int)(ji.DiskSize / 1024 /1024/1024)+1;
                 // Sizes below 40 are raised to 40.
-                jobDiskSize = jobDiskSize >= 40 ? jobDiskSize : 40;
+                jobDiskSize = jobDiskSize >= ECSHelper.MinImageDiskSizeGB ? jobDiskSize : ECSHelper.MinImageDiskSizeGB;
                 ECSHelper.ImageInfo imageInfo = new ECSHelper.ImageInfo()
                 {
                     Description = taskInfo.InputImageInfo.Description,
