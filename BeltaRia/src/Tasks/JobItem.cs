@@ -29,7 +29,7 @@ namespace BeltaRia.Tasks
         public string ProgressMsg = "";
         public string errorMsg = "";
         // the last upload or import failure, shown when the upload fails
-        public string uposs = "";
+        public string uploadErrorMsg = "";
 
         public string GetTaskName()
         {

@@ -164,7 +164,7 @@ namespace BeltaRia.Tasks
                     break;
                 case OSSHelper.ProgressStatus.UploadStoped:
                     msg = string.Format("上传异常");
-                    job.uposs = OSSHelper.Instance.ErrorMsg;
+                    job.uploadErrorMsg = OSSHelper.Instance.ErrorMsg;
                     break;
                 case OSSHelper.ProgressStatus.ImportStoped:
                     msg = string.Format("导入异常");
@@ -399,7 +399,7 @@ namespace BeltaRia.Tasks
                 if (OSSHelper.Instance.ErrorMsg != "")
                 {
                     ji.Status = JobStatus.JS_FAILED;
-                    ji.errorMsg = ji.uposs;
+                    ji.errorMsg = ji.uploadErrorMsg;
                     LogHelper.Info("上传OSS [" + ji.filepath + "] 失败:" + OSSHelper.Instance.ErrorMsg, null);
                 }
 
