@@ -112,9 +112,9 @@ namespace BeltaRia.Tasks
 
         private void ImportProgressCallback(object param,long total, long complete, OSSHelper.ProgressStatus status)
         {
-            // The job arrives as the untyped callback state; a non-JobItem argument leaves temp
+            // The job arrives as the untyped callback state; a non-JobItem argument leaves job
             // null and the final assignment throws.
-            JobItem temp = param as JobItem;
+            JobItem job = param as JobItem;
             string msg = "准备中...";
             switch (status)
             {
@@ -164,7 +164,7 @@ namespace BeltaRia.Tasks
                     break;
                 case OSSHelper.ProgressStatus.UploadStoped:
                     msg = string.Format("上传异常");
-                    temp.uposs = OSSHelper.Instance.ErrorMsg;
+                    job.uploadErrorMsg = OSSHelper.Instance.ErrorMsg;
                     break;
                 case OSSHelper.ProgressStatus.ImportStoped:
                     msg = string.Format("导入异常");
@@ -179,7 +179,7 @@ namespace BeltaRia.Tasks
                     msg = string.Format("导入完成!");
                     break;
             }
-            temp.ProgressMsg = msg;
+            job.ProgressMsg = msg;
         }
 
 
@@ -274,22 +274,22 @@ namespace BeltaRia.Tasks
 
         private void checkLinuxExportStatus(JobItem jobItem)
         {
-            LinuxCmdHelper linuxinfo = this.RelatedTaskInfo.GetLinuxCmdHelper();
+            LinuxCmdHelper linuxCmdHelper = this.RelatedTaskInfo.GetLinuxCmdHelper();
             //检查进度文件
             //SUCCEED FAILED 获取错误。
 
-            String outputFileDir = "p2v_" + jobItem.port + ".txt";
+            String p2vLogFileName = "p2v_" + jobItem.port + ".txt";
             
             String CloneStatus;
             // CheckP2VStatus returns "FAILED", "SUCCEED" or an empty string while the export is
             // still running; in that case CloneStatus gives the finer-grained phase.
-            String result = linuxinfo.CheckP2VStatus(outputFileDir, out CloneStatus);
+            String result = linuxCmdHelper.CheckP2VStatus(p2vLogFileName, out CloneStatus);
 
             //检查是否已经有了成功或者失败的部分
             if (result.Equals("FAILED"))
             {
                 jobItem.Status = JobStatus.JS_FAILED;
-                jobItem.errorMsg = linuxinfo.GetP2VFaildInfo(outputFileDir);
+                jobItem.errorMsg = linuxCmdHelper.GetP2VFaildInfo(p2vLogFileName);
                 // Stops the export process as soon as the progress file reports failure.
                 Utils.KillProcess(jobItem.pid);
                 ImportProgressCallback(jobItem, 0, 0, OSSHelper.ProgressStatus.CloneStoped);
@@ -366,7 +366,7 @@ namespace BeltaRia.Tasks
                 //(int)任务系统盘容量=job文件大小/1024/1024/1024+1
                 int jobDiskSize = (int)(ji.DiskSize / 1024 /1024/1024)+1;
                 // Sizes below 40 are raised to 40.
-                jobDiskSize = jobDiskSize >= 40 ? jobDiskSize : 40;
+                jobDiskSize = jobDiskSize >= ECSHelper.MinImageDiskSizeGB ? jobDiskSize : ECSHelper.MinImageDiskSizeGB;
                 ECSHelper.ImageInfo imageInfo = new ECSHelper.ImageInfo()
                 {
                     Description = taskInfo.InputImageInfo.Description,
@@ -399,7 +399,7 @@ namespace BeltaRia.Tasks
                 if (OSSHelper.Instance.ErrorMsg != "")
                 {
                     ji.Status = JobStatus.JS_FAILED;
-                    ji.errorMsg = ji.uposs;
+                    ji.errorMsg = ji.uploadErrorMsg;
                     LogHelper.Info("上传OSS [" + ji.filepath + "] 失败:" + OSSHelper.Instance.ErrorMsg, null);
                 }
 

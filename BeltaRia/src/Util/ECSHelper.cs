@@ -107,28 +107,26 @@ namespace BeltaRia.Util
             req.Platform = imageInfo.Platform;
             req.RegionId = imageInfo.Region;
 
-            ImportImageRequest.DiskDeviceMapping wto = new ImportImageRequest.DiskDeviceMapping();
-            wto.DiskImageSize = imageInfo.DiskDeviceMapping1DiskImSize;
-            wto.OSSBucket = imageInfo.DiskDeviceMapping1OSSBucket;
-            wto.OSSObject = imageInfo.DiskDeviceMapping1OSSObject;
-            wto.Format = imageInfo.DiskDeviceMapping1Format;
-            wto.Device = imageInfo.DiskDeviceMapping1Device;
+            ImportImageRequest.DiskDeviceMapping mapping = new ImportImageRequest.DiskDeviceMapping();
+            mapping.DiskImageSize = imageInfo.DiskDeviceMapping1DiskImSize;
+            mapping.OSSBucket = imageInfo.DiskDeviceMapping1OSSBucket;
+            mapping.OSSObject = imageInfo.DiskDeviceMapping1OSSObject;
+            mapping.Format = imageInfo.DiskDeviceMapping1Format;
+            mapping.Device = imageInfo.DiskDeviceMapping1Device;
             // The request always carries exactly one disk mapping.
-            List<ImportImageRequest.DiskDeviceMapping> wtoList = new List<ImportImageRequest.DiskDeviceMapping>();
-            wtoList.Add(wto);
-            req.DiskDeviceMappings = wtoList;
+            List<ImportImageRequest.DiskDeviceMapping> mappings = new List<ImportImageRequest.DiskDeviceMapping>();
+            mappings.Add(mapping);
+            req.DiskDeviceMappings = mappings;
 
             try
             {
                 var ret = _ecsClient.GetAcsResponse<ImportImageResponse>(req);
-                ImportImageResponseInfo res = new ImportImageResponseInfo()
+                return new ImportImageResponseInfo()
                 {
                     ImageId = ret.ImageId,
                     RegionId = ret.RegionId,
                     TaskId = ret.TaskId
                 };
-
-                return res;
             }
             catch (Exception ex)
             {
@@ -186,14 +184,13 @@ namespace BeltaRia.Util
                 // Returns null on failure with ErrorMsg set; unlike ImportImage, nothing is
                 // logged.
                 var res = _ecsClient.GetAcsResponse<DescribeTaskAttributeResponse>(req);
-                TaskAttributeInfo info = new TaskAttributeInfo()
+                return new TaskAttributeInfo()
                 {
                     TaskStatus = res.TaskStatus,
                     TaskProcess = res.TaskProcess,
                     RegionId = res.RegionId,
                     TaskId = res.TaskId
                 };
-                return info;
             }
             catch (Exception ex)
             {
