@@ -98,11 +98,11 @@ namespace BeltaRia
             int port = 0;
             if (iOsType == 0)//linux检查SSH
             {
-                port = 22;
+                port = Common.p2vUnit.SSH_PORT;
             }
             else//windows检查RPC
             {
-                port = 135;
+                port = Common.p2vUnit.RPC_PORT;
             }
 
             try
