@@ -421,7 +421,7 @@ namespace BeltaRia
         {
             // An out-of-range unit falls back to SIZE_B, which divides by 2^0 and leaves byte
             // counts as they are; SIZE_KB..SIZE_EB divide by 2^10..2^60.
-            if (((int)su >60) || (int)su <=1)
+            if (su > SizeUnit.SIZE_EB || (int)su <=1)
                 su = SizeUnit.SIZE_B;
             return Math.Round(size / Math.Pow(2, (int)su), 1);
         }
