@@ -169,7 +169,7 @@ namespace BeltaRia
         /// </summary>
         public static bool IPv4Ping(string sourceIP, string remoteHost)
         {
-            bool Flag = false;
+            bool reachable = false;
             Process process = new Process();
             try
             {
@@ -191,7 +191,7 @@ namespace BeltaRia
                 // on ping's output language.
                 if (result.IndexOf("(0% ") != -1)
                 {
-                    Flag = true;
+                    reachable = true;
                 }
                 process.StandardOutput.Close();
             }
@@ -209,7 +209,7 @@ namespace BeltaRia
                 {
                 }
             }
-            return Flag;
+            return reachable;
         }
 
         // 参数中不允许出现空白和引号
@@ -276,7 +276,7 @@ namespace BeltaRia
         {
             int portStartIndex = startPort;
 
-            bool flag = true;
+            bool portFree = true;
             try
             {
                 IPGlobalProperties ipGlobalProperties
@@ -289,24 +289,24 @@ namespace BeltaRia
                 // it.
                 do
                 {
-                    if (!flag)
+                    if (!portFree)
                     {
                         portStartIndex++;
-                        flag = true;
+                        portFree = true;
                     }
 
                     foreach (IPEndPoint ipEndPoint in ipsEndPoints)
                     {
                         if (ipEndPoint.Port == portStartIndex)
                         {
-                            flag = false;
+                            portFree = false;
                             break;
                         }
                     }
                 }
-                while (!flag && portStartIndex < System.Net.IPEndPoint.MaxPort);
+                while (!portFree && portStartIndex < System.Net.IPEndPoint.MaxPort);
 
-                if (!flag)
+                if (!portFree)
                     throw new System.ApplicationException("没有找到可用的TCP端口。");
 
                 return portStartIndex;
