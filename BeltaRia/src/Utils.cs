@@ -150,9 +150,7 @@ namespace BeltaRia
 
                         string srcip = info.Address.ToString();
 
-                        bool status = IPv4Ping(srcip, DestIpOrName);
-
-                        if (status)
+                        if (IPv4Ping(srcip, DestIpOrName))
                         {
                             return srcip;
                         }
