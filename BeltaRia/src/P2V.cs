@@ -387,7 +387,7 @@ namespace BeltaRia
             // Split(null) splits on whitespace. For a caption such as "Microsoft Windows 10 Pro"
             // the third word is the client version; a caption with fewer words throws
             // IndexOutOfRangeException.
-            if (Int32.TryParse(osinfo.Split(null)[2].ToString(), out prePadVersion))
+            if (Int32.TryParse(osinfo.Split(null)[2], out prePadVersion))
             {
                 switch (prePadVersion)
                 {
@@ -400,7 +400,7 @@ namespace BeltaRia
             }
             // Server captions carry the year in the fourth word, possibly followed by a comma,
             // which is trimmed before parsing, for example "2008," gives 2008.
-            if (Int32.TryParse(osinfo.Split(null)[3].ToString().TrimEnd(new char[] { ',' }), out prePadVersion))
+            if (Int32.TryParse(osinfo.Split(null)[3].TrimEnd(new char[] { ',' }), out prePadVersion))
             {
                 switch (prePadVersion)
                 {
@@ -447,7 +447,7 @@ namespace BeltaRia
             List<PartInfo> pi = new List<PartInfo>();
             // Empty lines are dropped and then the first line is removed as the column header;
             // output with no lines makes RemoveAt throw.
-            string[] dfs = df.Split(new string[] { "\n" }, StringSplitOptions.RemoveEmptyEntries).ToArray();
+            string[] dfs = df.Split(new string[] { "\n" }, StringSplitOptions.RemoveEmptyEntries);
             ArrayList list = new ArrayList(dfs);
             list.RemoveAt(0);
             dfs = (string[])list.ToArray(typeof(string));
@@ -456,8 +456,8 @@ namespace BeltaRia
                 // Columns are taken by position after splitting on spaces: 0 device, 1 file system
                 // type, 2 size, 3 used space, 6 mount point, so at least seven columns are
                 // required per line.
-                string[] dvinfo = item.Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries).ToArray();
-                string partname = dvinfo[0].ToString();
+                string[] dvinfo = item.Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries);
+                string partname = dvinfo[0];
                 PartInfo part = new PartInfo();//PartInfo is kind of diskinfo
                 if (partname.Contains("/"))
                 {
@@ -470,7 +470,7 @@ namespace BeltaRia
                 {
                     part.PartitionName = partname;
                 }
-                part.DevId = dvinfo[6].ToString();
+                part.DevId = dvinfo[6];
                 // The partition mounted at "/" becomes the system drive, and later lines with the
                 // same stripped name are also marked as system.
                 if (part.DevId.Equals("/") || part.PartitionName == ti.SystemDrive)//根目录是系统分区
@@ -478,7 +478,7 @@ namespace BeltaRia
                     ti.SystemDrive = part.PartitionName;
                     part.IsSystem = true;
                 }
-				part.OriginTotalSpace = Utils.SizeParse(dvinfo[2].ToString());
+				part.OriginTotalSpace = Utils.SizeParse(dvinfo[2]);
                 // As on the Windows path, the suggested size is applied only to the system
                 // partition, falling back to the real size when it parses to zero or less.
                 string suggSpace = ConfigHelper.SuggestSpace.ToString() + "G";
@@ -492,8 +492,8 @@ namespace BeltaRia
                 {
                     part.Size = part.OriginTotalSpace;
                 }
-				part.UsedSpace = Utils.SizeParse(dvinfo[3].ToString());
-                part.FileSystem = dvinfo[1].ToString();
+				part.UsedSpace = Utils.SizeParse(dvinfo[3]);
+                part.FileSystem = dvinfo[1];
                 pi.Add(part);
             }
             ti.pilist = pi;
