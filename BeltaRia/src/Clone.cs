@@ -37,18 +37,18 @@ namespace BeltaRia
         public bool InitVirtEnv(string platform, NtfsFileSystem destNtfs, string drvpath)
         {
             bool result = false;
-            string _windir = @"\Windows\System32\config\SYSTEM";
+            string sysHivePath = @"\Windows\System32\config\SYSTEM";
 
             LogHelper.Info("InitVirtEnv: ");
 
-            if (destNtfs.FileExists(_windir))
+            if (destNtfs.FileExists(sysHivePath))
             {
                 string sysTempFile = Path.GetTempFileName();
 
                 // The hive is copied out to a local temp file because the registry merge needs a
                 // seekable read-write stream; direction 1 copies from the NTFS image to the local
                 // file.
-                CopyFile(sysTempFile, destNtfs, _windir, 1);
+                CopyFile(sysTempFile, destNtfs, sysHivePath, 1);
 
                 // The temp file must be closed before it is read back into the image, or the copy
                 // would open it while the merge still holds it.
@@ -59,11 +59,11 @@ namespace BeltaRia
 
                 // The old hive is deleted first and then recreated with FileMode.Create, so the
                 // image ends up with the merged hive in its place.
-                destNtfs.DeleteFile(_windir);
+                destNtfs.DeleteFile(sysHivePath);
 
                 // Direction 0 copies the local file back and also applies the local file's
                 // attributes and security descriptor to the hive in the image.
-                CopyFile(sysTempFile, destNtfs, _windir, 0);
+                CopyFile(sysTempFile, destNtfs, sysHivePath, 0);
                 File.Delete(sysTempFile);
 
                 if (CheckDriverPath(drvpath))
