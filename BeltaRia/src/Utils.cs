@@ -346,11 +346,11 @@ namespace BeltaRia
             // The size is truncated to whole MiB, padded by 4 MiB and rounded up to GiB; for
             // example 1 GiB plus 1 byte gives 1028 MiB and returns 2. The result is never less
             // than 1.
-            long sizeGB = (long)(size / M);
+            long sizeMB = (long)(size / M);
 
             // VHD格式还会有两段常数大小的空间
-            sizeGB += 4;
-            double flt_G = sizeGB / 1024.0;
+            sizeMB += 4;
+            double flt_G = sizeMB / 1024.0;
             int int_G = (int)Math.Ceiling(flt_G);
             return int_G<1?1:int_G;
         }
