@@ -583,21 +583,21 @@ namespace BeltaRia
         /// <returns>格式化后的大小</returns>
         public static string FormatDiskSize(double size)
         {
-            double cache_size = ((double)1024) * 1024 * 1024; //1GB  
-            string cache = "G";
+            double oneGB = ((double)1024) * 1024 * 1024; //1GB  
+            string unit = "G";
             SizeUnit su = SizeUnit.SIZE_GB;
 
             // Sizes below 1 GiB are shown in megabytes, for example 536870912 bytes gives "512.0M"
             // and 3221225472 gives "3.0G".
-            if (size < cache_size)
+            if (size < oneGB)
             {
-                cache = "M";
+                unit = "M";
                 su = SizeUnit.SIZE_MB;
             }
 
             size = ConvertSize(size, su);
 
-            return String.Format("{0:0.0}{1}", size, cache);
+            return String.Format("{0:0.0}{1}", size, unit);
         }
 
         public static double ConvertSize(double size, SizeUnit su = SizeUnit.SIZE_B)
