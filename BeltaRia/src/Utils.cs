@@ -98,11 +98,11 @@ namespace BeltaRia
             int port = 0;
             if (iOsType == 0)//linux检查SSH
             {
-                port = 22;
+                port = Common.p2vUnit.SSH_PORT;
             }
             else//windows检查RPC
             {
-                port = 135;
+                port = Common.p2vUnit.RPC_PORT;
             }
 
             try
@@ -150,9 +150,7 @@ namespace BeltaRia
 
                         string srcip = info.Address.ToString();
 
-                        bool status = IPv4Ping(srcip, DestIpOrName);
-
-                        if (status)
+                        if (IPv4Ping(srcip, DestIpOrName))
                         {
                             return srcip;
                         }
@@ -169,7 +167,7 @@ namespace BeltaRia
         /// </summary>
         public static bool IPv4Ping(string sourceIP, string remoteHost)
         {
-            bool Flag = false;
+            bool reachable = false;
             Process process = new Process();
             try
             {
@@ -191,7 +189,7 @@ namespace BeltaRia
                 // on ping's output language.
                 if (result.IndexOf("(0% ") != -1)
                 {
-                    Flag = true;
+                    reachable = true;
                 }
                 process.StandardOutput.Close();
             }
@@ -209,7 +207,7 @@ namespace BeltaRia
                 {
                 }
             }
-            return Flag;
+            return reachable;
         }
 
         // 参数中不允许出现空白和引号
@@ -276,7 +274,7 @@ namespace BeltaRia
         {
             int portStartIndex = startPort;
 
-            bool flag = true;
+            bool portFree = true;
             try
             {
                 IPGlobalProperties ipGlobalProperties
@@ -289,24 +287,24 @@ namespace BeltaRia
                 // it.
                 do
                 {
-                    if (!flag)
+                    if (!portFree)
                     {
                         portStartIndex++;
-                        flag = true;
+                        portFree = true;
                     }
 
                     foreach (IPEndPoint ipEndPoint in ipsEndPoints)
                     {
                         if (ipEndPoint.Port == portStartIndex)
                         {
-                            flag = false;
+                            portFree = false;
                             break;
                         }
                     }
                 }
-                while (!flag && portStartIndex < System.Net.IPEndPoint.MaxPort);
+                while (!portFree && portStartIndex < System.Net.IPEndPoint.MaxPort);
 
-                if (!flag)
+                if (!portFree)
                     throw new System.ApplicationException("没有找到可用的TCP端口。");
 
                 return portStartIndex;
@@ -348,11 +346,11 @@ namespace BeltaRia
             // The size is truncated to whole MiB, padded by 4 MiB and rounded up to GiB; for
             // example 1 GiB plus 1 byte gives 1028 MiB and returns 2. The result is never less
             // than 1.
-            long sizeGB = (long)(size / M);
+            long sizeMB = (long)(size / M);
 
             // VHD格式还会有两段常数大小的空间
-            sizeGB += 4;
-            double flt_G = sizeGB / 1024.0;
+            sizeMB += 4;
+            double flt_G = sizeMB / 1024.0;
             int int_G = (int)Math.Ceiling(flt_G);
             return int_G<1?1:int_G;
         }
@@ -421,7 +419,7 @@ namespace BeltaRia
         {
             // An out-of-range unit falls back to SIZE_B, which divides by 2^0 and leaves byte
             // counts as they are; SIZE_KB..SIZE_EB divide by 2^10..2^60.
-            if (((int)su >60) || (int)su <=1)
+            if (su > SizeUnit.SIZE_EB || (int)su <=1)
                 su = SizeUnit.SIZE_B;
             return Math.Round(size / Math.Pow(2, (int)su), 1);
         }
