@@ -32,10 +32,10 @@ namespace BeltaRia
             ConfigHelper.LastOutDir = tb_imagedir.Text;
         }
 
-        private void UploadWindows()
+        private void UpdateWindows()
         {
             FillDriveInfo2ListView();
-            Upload_rbcheked();
+            Update_rbcheked();
         }
         private void FillDriveInfo2ListView()
         {
@@ -105,7 +105,7 @@ namespace BeltaRia
         /// Only rb_vhd has a handler. Checking rb_raw unchecks rb_vhd, so that handler runs for
         /// both buttons.
         /// </summary>
-        private void Upload_rbcheked() {
+        private void Update_rbcheked() {
             if (rb_vhd.Checked)
             {
                 vdformatstr = "VHD";
@@ -128,7 +128,7 @@ namespace BeltaRia
 
         private void rb_vhd_CheckedChanged(object sender, EventArgs e)
         {
-            Upload_rbcheked();
+            Update_rbcheked();
         }
 
         /// <summary>
@@ -136,7 +136,7 @@ namespace BeltaRia
         /// </summary>
         private void WindowDestInfo_VisibleChanged(object sender, EventArgs e)
         {
-            UploadWindows();
+            UpdateWindows();
         }
 
         private void btn_excludedir_Click(object sender, EventArgs e)
@@ -238,7 +238,7 @@ namespace BeltaRia
         /// </summary>
         public override void OnShowWindow()
         {
-            UploadWindows();
+            UpdateWindows();
             string s = ConfigHelper.LastOutDir;
             if (!string.IsNullOrEmpty(s))
                 tb_imagedir.Text = s;

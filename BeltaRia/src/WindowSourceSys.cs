@@ -65,9 +65,9 @@ namespace BeltaRia
             InitializeComponent();
 
             cb_srctype.SelectedIndex = 1;
-            upload_remoteinfo();
+            update_remoteinfo();
             // Called directly because rb_linux is already checked in the designer, so setting
-            // Checked to true again in upload_remoteinfo raises no CheckedChanged event, and the
+            // Checked to true again in update_remoteinfo raises no CheckedChanged event, and the
             // default user name would stay empty.
             Proc_Check();
         }
@@ -128,15 +128,15 @@ namespace BeltaRia
         {
             if (rb_local.Checked)
             {
-                upload_localinfo();
+                update_localinfo();
             }
             if (rb_remote.Checked)
             {
-                upload_remoteinfo();
+                update_remoteinfo();
             }
         }
 
-        private void upload_remoteinfo()
+        private void update_remoteinfo()
         {
             tb_srcip.ReadOnly = false;
             tb_srcUsername.ReadOnly = false;
@@ -151,7 +151,7 @@ namespace BeltaRia
             srcLoction = "remote";
         }
 
-        private void upload_localinfo()
+        private void update_localinfo()
         {
             tb_srcip.Text = Utils.GetIP();
             tb_srcip.ReadOnly = true;

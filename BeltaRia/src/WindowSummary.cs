@@ -40,7 +40,7 @@ namespace BeltaRia
             InitializeComponent();
         }
 
-        protected void UploadWindow()
+        protected void UpdateWindow()
         {
             //主机名
             tb_srchostname.Text = _taskInfo.hostname;
@@ -65,7 +65,7 @@ namespace BeltaRia
         /// </summary>
         private void WindowSummary_VisibleChanged(object sender, EventArgs e)
         {
-            UploadWindow();
+            UpdateWindow();
         }
 
         protected override void GoNext(TaskInfo taskInfo)
@@ -128,10 +128,10 @@ namespace BeltaRia
         public override void OnShowWindow()
         {
             // D4 zero-pads to at least four digits, so ID 7 gives "Task-0007" and ID 12345 gives
-            // "Task-12345". The -4 alignment adds nothing. This runs before UploadWindow, which
+            // "Task-12345". The -4 alignment adds nothing. This runs before UpdateWindow, which
             // displays taskID.
             _taskInfo.taskID = "Task-"+String.Format("{0,-4:D4}",_taskInfo.ID);
-            UploadWindow();
+            UpdateWindow();
         }
 
 
