@@ -141,7 +141,7 @@ namespace BeltaRia.Tasks
                     if (total == 0)
                         break;
                     // For example 512 MB done of 2048 MB gives 25.00%.
-                    double uploadPercent = ((double)complete / (double)total) * 100;
+                    double uploadPercent = ((double)complete / total) * 100;
                     msg = string.Format("上传中：{0:0.00}%",uploadPercent);
                     break;
                 case OSSHelper.ProgressStatus.CloneFinished:
@@ -155,7 +155,7 @@ namespace BeltaRia.Tasks
                         msg = string.Format("导入创建中...");
                     else
                     {
-                        double importedPercent = ((double)complete / (double)total) * 100;
+                        double importedPercent = ((double)complete / total) * 100;
                         msg = string.Format("导入创建中：{0:0.00}%",importedPercent);
                     }
                     break;
